@@ -152,7 +152,7 @@ public class Animate {
 		// Frame index to sheet cell. With nx=4 and w=32, key 6 gives x=64+ox and y=h+oy.
 		int x = key[curKey]%nx*w+ox;
 		int y = key[curKey]/nx*h+oy;
-		spr = sprMng.Create(texture,x,y,x+w,y+h);
+		spr = sprMng.Create(texture,x,y,x+w,y+h,0,0);
 	}
 	public void Start() { animate = true; }
 	public void Stop() { animate = false; }

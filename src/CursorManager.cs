@@ -15,7 +15,7 @@ public class CursorManager : MonoBehaviour {
 		if (Time.timeScale==1f) lastDeltaTime = Mathf.Max(Time.smoothDeltaTime,0.016666668f);
 	}
 	void OnGUI() {
-		Vector2 mpos = TouchManager.GetPosition();
+		Vector2 mpos = TouchManager.GetPosition(0);
 		Rect size = TouchManager.GetCanvasSize();
 		// The system pointer is shown while the position is outside the canvas, and the drawn one
 		// replaces it inside.

@@ -287,10 +287,10 @@ public class DialogTuto : MonoBehaviour {
 					// Typing runs at 25 characters per second; length is a fractional count, and
 					// -1 means the whole line is shown.
 					length += Time.deltaTime * 25;
-					// Only LORENZO and NERO, and only when the line belongs to a main character,
+					// Only MorganaMorgani and MorganaOutdoor, and only when the line belongs to a main character,
 					// use the woman's voice; every other speaker uses the man's voice. The same
 					// rule is repeated where a click skips the typing.
-					string voice = main[curText] && (charID[curText] == (int) Actor.Main.LORENZO || charID[curText] == (int) Actor.Main.NERO) ? "woman_voice" : "man_voice";
+					string voice = main[curText] && (charID[curText] == (int) Actor.Main.MorganaMorgani || charID[curText] == (int) Actor.Main.MorganaOutdoor) ? "woman_voice" : "man_voice";
 					if (PauseGame.isVisible || PauseGame.exit) {
 						if (Sound.IsPlayingSFX(voice)) {
 							Sound.StopSFX(voice);
@@ -368,13 +368,13 @@ public class DialogTuto : MonoBehaviour {
 					// A charID of 6 is replaced by Globals.player, so the portrait follows the
 					// current player character.
 					int actorID = (int) (charID[curText] == 6 ? Globals.player : ((Actor.Main) charID[curText]));
-					// In chapters 1 and 3, CIAREL and BIANCA portraits are drawn as ELRIC and
-					// DANTON.
+					// In chapters 1 and 3, FrancisBlake and PhilipMortimer portraits are drawn as
+					// FormalBlake and PrivateMortimer.
 					if (Globals.chapter == 1 || Globals.chapter == 3) {
-						if (actorID == (int) Actor.Main.CIAREL) {
-							actorID = (int) Actor.Main.ELRIC;
-						} else if (actorID == (int) Actor.Main.BIANCA) {
-							actorID = (int) Actor.Main.DANTON;
+						if (actorID == (int) Actor.Main.FrancisBlake) {
+							actorID = (int) Actor.Main.FormalBlake;
+						} else if (actorID == (int) Actor.Main.PhilipMortimer) {
+							actorID = (int) Actor.Main.PrivateMortimer;
 						}
 					}
 					// The last argument is true while text is still typing.
@@ -434,7 +434,7 @@ public class DialogTuto : MonoBehaviour {
 				if (length != -1.0f) {
 					length = -1.0f;
 					display = message[curText];
-					string voice = main[curText] && (charID[curText] == (int) Actor.Main.LORENZO || charID[curText] == (int) Actor.Main.NERO) ? "woman_voice" : "man_voice";
+					string voice = main[curText] && (charID[curText] == (int) Actor.Main.MorganaMorgani || charID[curText] == (int) Actor.Main.MorganaOutdoor) ? "woman_voice" : "man_voice";
 					if (Sound.IsPlayingSFX(voice)) {
 						Sound.StopSFX(voice);
 					}
@@ -588,7 +588,7 @@ public class DialogTuto : MonoBehaviour {
 				string id = text.Substring (0, index);
 				messages[i][j] = text.Substring(index + 1);
 				if (id == "[PLAYER]") {
-					charIDs[i][j] = (int) Actor.Main.PLAYER;
+					charIDs[i][j] = 6;
 					mains[i][j] = true;
 					id = string.Empty;
 				}

@@ -433,7 +433,7 @@ public class GameInventory
 
     } else if (allowSwitch && interactable) {
       if (GUI.Button(playerSwitchRect, new GUIContent(string.Empty, "Player"), playbuttonStyle)) {
-        Globals.player = (Globals.player == Actor.Main.Bing) ? Actor.Main.Jenny : Actor.Main.Bing;
+        Globals.player = (Globals.player == Actor.Main.FrancisBlake) ? Actor.Main.PhilipMortimer : Actor.Main.FrancisBlake;
         Sound.StartSFX("interface_validation", false);
         // Remove Pick up.
         if (IsPickUp()) {
@@ -460,7 +460,7 @@ public class GameInventory
       // Bottom bar item's slot.
       bool buzz;
       // An item that is held, or still animating in, leaves its slot drawn empty.
-      if (items[i].type == Item.NONE || (incomingItem == null ? pickUpItem == items[i] : incomingItem == items[i])) {
+      if (items[i].type == Item.Blank || (incomingItem == null ? pickUpItem == items[i] : incomingItem == items[i])) {
         buzz = GUI.Button(new Rect(offX + ITEM_BUTTON_SIZE * i, invMove + Globals.GAME_HEIGHT - ITEM_BUTTON_SIZE, ITEM_BUTTON_SIZE, ITEM_BUTTON_SIZE), string.Empty, hudSkin.button);
 
       } else {
@@ -469,7 +469,7 @@ public class GameInventory
 
 
       // Inventory's action.
-      if (buzz && items[i].type != Item.NONE && interactable) {
+      if (buzz && items[i].type != Item.Blank && interactable) {
         if (pickUpItem == null) {
           pickUpItem = items[i];
           // SFX Take.

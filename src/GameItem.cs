@@ -34,8 +34,8 @@ public class GameItem
   {
     item = type;
 
-    // NONE has its own "blank" texture, since there is no Play/Item file for it.
-    if (type == Item.NONE) {
+    // Blank has its own "blank" texture, since there is no Play/Item file for it.
+    if (type == Item.Blank) {
       tex = Resources.Load("blank") as Texture;
 
     } else {

@@ -76,16 +76,16 @@ public class GameObjectSymbol
   // See which is object and which is symbol.
   public static bool IsObject(ObjectSymbol type)
   {
-    // The enum order is significant: every value before CH1_Door_Pattern is an object and every
+    // The enum order is significant: every value before ID_SYMBOLE_BABYLONETABLE01 is an object and every
     // value from it on is a symbol, so new entries must be placed on the right side.
-    return (int)type < (int)ObjectSymbol.CH1_Door_Pattern;
+    return (int)type < (int)ObjectSymbol.ID_SYMBOLE_BABYLONETABLE01;
   }
   
   //
   // //
   public static bool IsSymbol(ObjectSymbol type)
   {
-    return (int)type >= (int)ObjectSymbol.CH1_Door_Pattern;
+    return (int)type >= (int)ObjectSymbol.ID_SYMBOLE_BABYLONETABLE01;
   }
 
   #endregion

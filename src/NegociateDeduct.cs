@@ -571,10 +571,10 @@ public class NegociateDeduct : MonoBehaviour {
     }
 
     public static void Show(Text id, Actor.Main left, Actor.Main right, Texture item = null, Text when = Text.NONE) {
-        // In chapters 1 and 3 the right speaker is replaced: NONE becomes FormalBlake and
+        // In chapters 1 and 3 the right speaker is replaced: FrancisBlake becomes FormalBlake and
         // PhilipMortimer becomes PrivateMortimer.
         if (Globals.chapter == 1 || Globals.chapter == 3) {
-            if (right == Actor.Main.NONE) {
+            if (right == Actor.Main.FrancisBlake) {
                 right = Actor.Main.FormalBlake;
             }
             else if (right == Actor.Main.PhilipMortimer) {
@@ -599,7 +599,7 @@ public class NegociateDeduct : MonoBehaviour {
 
     public static void Show(Text id, Actor.Secondary left, Actor.Main right, Texture item = null, Text when = Text.NONE) {
         if (Globals.chapter == 1 || Globals.chapter == 3) {
-            if (right == Actor.Main.NONE) {
+            if (right == Actor.Main.FrancisBlake) {
                 right = Actor.Main.FormalBlake;
             }
             else if (right == Actor.Main.PhilipMortimer) {

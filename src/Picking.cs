@@ -213,7 +213,7 @@ public class Picking : MonoBehaviour
 	
 	private string[] lastBGM;
 	
-	static Globals.Language lang = Globals.Language.SIZE;
+	static Globals.Language lang = Globals.Language.Max;
 	static TextReader reader = null;
 	
 	string lastTooltip = string.Empty;

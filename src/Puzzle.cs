@@ -612,8 +612,8 @@ public class Puzzle : MonoBehaviour
 				if ( alpha > 1 ) alpha = 1;
 			}
 			
-			TouchPhase phase = TouchManager.GetPhase ();
-			Vector2 pos = TouchManager.GetPosition ();
+			TouchPhase phase = TouchManager.GetPhase (0);
+			Vector2 pos = TouchManager.GetPosition (0);
 			
 			// check over
 			PuzzNode.overNode = null;

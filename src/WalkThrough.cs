@@ -128,7 +128,7 @@ public abstract class WalkThrough : MonoBehaviour
         {
             if (inventory.IsPickUp()) { inventory.ReleasePick(false); }
             CursorManager.SetCursor(Globals.CURSOR_ARROW);
-            CursorManager.Attach();
+            CursorManager.Attach(null);
             Application.LoadLevel("MenuScene");
             return;
         }

@@ -65,7 +65,7 @@ public class WalkThrough_4_2 : WalkThrough
 		{
 			lastPlayer = Globals.player;
 			
-			if (lastPlayer == Actor.Main.BlakeStone)
+			if (lastPlayer == Actor.Main.FrancisBlake)
 				inventory.SwitchItem(itemMortimer, itemBlake);
 			else
 				inventory.SwitchItem(itemBlake, itemMortimer);
@@ -153,7 +153,7 @@ public class WalkThrough_4_2 : WalkThrough
 		case 2		:
 			if (room.Get("OldLighter").visible == true)
 			{
-				if (Globals.player == Actor.Main.BlakeStone)
+				if (Globals.player == Actor.Main.FrancisBlake)
 				{
 					room.DisableArea("OldLighter");
 					room.EnableHotSpot("OldLighter");
@@ -195,7 +195,7 @@ public class WalkThrough_4_2 : WalkThrough
 			break;
 		// Find the way out and unlock door
 		case 3		:
-			if (travelogue.IsCompletedObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_01) == true)
+			if (travelogue.IsCompletedObjective(4, Objective.ID_OBJECTIVE_CHAP04_01) == true)
 			{
 				step++;
 			}
@@ -324,7 +324,7 @@ public class WalkThrough_4_2 : WalkThrough
 					inventory.IsNotPick())
 				{
 					room.DisableArea("ExitDoor");
-					travelogue.CompleteObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_01);
+					travelogue.CompleteObjective(4, Objective.ID_OBJECTIVE_CHAP04_01);
 					Sound.StartSFX("woodOpened");
 					B = false;
 				}
@@ -399,7 +399,7 @@ public class WalkThrough_4_2 : WalkThrough
 		}
 		
 		lastPlayer = (Actor.Main)(save[2] - '0');
-		if (lastPlayer == Actor.Main.BlakeStone)
+		if (lastPlayer == Actor.Main.FrancisBlake)
 			inventory.SwitchItem(itemMortimer, itemBlake);
 		else
 			inventory.SwitchItem(itemBlake, itemMortimer);

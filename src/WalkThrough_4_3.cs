@@ -78,7 +78,7 @@ public class WalkThrough_4_3 : WalkThrough
 		{
 			lastPlayer = Globals.player;
 			
-			if (lastPlayer == Actor.Main.BlakeStone)
+			if (lastPlayer == Actor.Main.FrancisBlake)
 				inventory.SwitchItem(itemMortimer, itemBlake);
 			else
 				inventory.SwitchItem(itemBlake, itemMortimer);
@@ -143,7 +143,7 @@ public class WalkThrough_4_3 : WalkThrough
 			}
 			else if (openLetter == 4)
 			{
-				travelogue.AddObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_02);
+				travelogue.AddObjective(4, Objective.ID_OBJECTIVE_CHAP04_02);
 				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 				openLetter++;
 			}
@@ -268,7 +268,7 @@ public class WalkThrough_4_3 : WalkThrough
 			if (towerOnFire == 2)
 			{
 				room.Show("PazuzuBrother", true);
-				travelogue.CompleteObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_02);
+				travelogue.CompleteObjective(4, Objective.ID_OBJECTIVE_CHAP04_02);
 				inventory.allowSwitch = true;
 				step++;
 			}
@@ -289,7 +289,7 @@ public class WalkThrough_4_3 : WalkThrough
 		case 7		:
 			if (pazuzuTalk == 1)
 			{
-				travelogue.AddObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_03);
+				travelogue.AddObjective(4, Objective.ID_OBJECTIVE_CHAP04_03);
 				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 				room.EnableArea("PazuzuBrother");
 				step++;
@@ -311,9 +311,9 @@ public class WalkThrough_4_3 : WalkThrough
 			break;
 		// show him the drawing
 		case 9		:
-			if (travelogue.IsCompletedObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_03) == true)
+			if (travelogue.IsCompletedObjective(4, Objective.ID_OBJECTIVE_CHAP04_03) == true)
 			{
-				travelogue.AddObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_04);
+				travelogue.AddObjective(4, Objective.ID_OBJECTIVE_CHAP04_04);
 				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 				step++;
 			}
@@ -351,7 +351,7 @@ public class WalkThrough_4_3 : WalkThrough
 			else if (picking.success == true && room.isVisible == true)
 			{
 				Sound.StartSFX("unlock");
-				travelogue.CompleteObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_04);
+				travelogue.CompleteObjective(4, Objective.ID_OBJECTIVE_CHAP04_04);
 				Delay(0.5f);
 				fatherHenri = 2;
 			}
@@ -505,7 +505,7 @@ public class WalkThrough_4_3 : WalkThrough
 					inventory.IsNotPick())
 				{
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP04_12);
-					travelogue.CompleteObjective(Chapter.ID_CHAPTER_04, Objective.ID_OBJECTIVE_CHAP04_03);
+					travelogue.CompleteObjective(4, Objective.ID_OBJECTIVE_CHAP04_03);
 					B = false;
 				}
 				break;
@@ -622,7 +622,7 @@ public class WalkThrough_4_3 : WalkThrough
 		pazuzuTalk = (save[9] - '0');
 		fatherHenri = (save[10] - '0');	
 		
-		if (lastPlayer == Actor.Main.BlakeStone)
+		if (lastPlayer == Actor.Main.FrancisBlake)
 			inventory.SwitchItem(itemMortimer, itemBlake);
 		else
 			inventory.SwitchItem(itemBlake, itemMortimer);

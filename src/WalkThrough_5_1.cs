@@ -422,7 +422,7 @@ public class WalkThrough_5_1 : WalkThrough
 
 					step++;
 				}
-				else if (Globals.player == Actor.Main.Morgana)
+				else if (Globals.player == Actor.Main.FrancisBlake)
 				{
 					room.DisableHotSpot("Workers");
 					room.EnableArea("Workers");
@@ -494,7 +494,7 @@ public class WalkThrough_5_1 : WalkThrough
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP05_03);
 					tryGetKey++;
 				}
-				else if (Globals.player == Actor.Main.Morgana)
+				else if (Globals.player == Actor.Main.FrancisBlake)
 				{
 					room.DisableHotSpot("Workers");
 					room.EnableArea("Workers");
