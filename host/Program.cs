@@ -19,7 +19,12 @@ public static class Program {
 		}
 		Directory.CreateDirectory(data);
 		Runner.dataPath = Path.GetFullPath(data);
-		Scenes.Start(scene);
+		try {
+			Scenes.Start(scene);
+		} catch (ArgumentException ex) {
+			Console.Error.WriteLine(ex.Message);
+			return 2;
+		}
 
 		string line;
 		while (!Runner.quit && (line = Console.ReadLine()) != null) {
