@@ -197,7 +197,8 @@ namespace UnityEngine {
 
 		static void Report(Exception ex) {
 			errors.Add(ex);
-			Console.Error.WriteLine("exception: " + ex);
+			string[] trace = (ex.StackTrace ?? "").Split('\n');
+			Console.Error.WriteLine("exception: " + ex.GetType().Name + ": " + ex.Message + " " + trace[0].Trim());
 		}
 
 		/// <summary>A message is the most derived declared method of that name, private ones of base classes included.</summary>
