@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -24,6 +26,107 @@ public static class Scenes {
 			lang.langSkin = Skin("langSkin");
 		};
 		Runner.scenes["MenuScene"] = Menu;
+		Runner.scenes["LoadScene"] = () => {
+			Inspect(Add<Narration>("Narration"));
+			Add<Load>("Load");
+		};
+		foreach (string room in ROOMS) {
+			string name = room;
+			Runner.scenes[name] = () => Room(name);
+		}
+	}
+
+	/// <summary>The room scenes, as Load.cs names them.</summary>
+	public static readonly string[] ROOMS = {
+		"PlayScene.room.1-1.britishMuseum", "PlayScene.room.1-2.rainsuitPub", "PlayScene.room.1-3.britishMuseum",
+		"PlayScene.room.2-1.archeoCampDay", "PlayScene.room.2-2.archeoCampNight", "PlayScene.room.2-3.undergroundRoom",
+		"PlayScene.room.2-4.tomb", "PlayScene.room.2-5.meetingRoom",
+		"PlayScene.room.3-1.louvreYard", "PlayScene.room.3-2.elyseePalace01", "PlayScene.room.3-3.elyseePalace02",
+		"PlayScene.room.4-1.biblicalSchoolYard", "PlayScene.room.4-2.fatherHenrisOffice",
+		"PlayScene.room.4-3.biblicalSchoolYard", "PlayScene.room.4-4.fatherHenrisOffice",
+		"PlayScene.room.5-1.archeoCamp", "PlayScene.room.5-2.secretAirfield", "PlayScene.room.5-3.planeInside",
+		"PlayScene.room.6-1.portSaidShop", "PlayScene.room.6-2.morenosLab" };
+
+	/// <summary>Rooms that open a negotiation, by their X-Y.</summary>
+	static readonly string[] NEGOTIATING = { "1-1", "1-2", "1-3", "2-1", "2-4", "3-1", "3-3", "4-2", "4-3", "5-1", "6-1" };
+
+	/// <summary>
+	/// One recipe for every room: the dialog, narration, hot spot, pause and negotiation layers,
+	/// the mini-games the walkthrough has fields for, the RoomLoader with its xyData (Resources
+	/// Play/Room/xyData/X-Y), and the walkthrough, joined both ways. The RoomLoader comes before the
+	/// walkthrough so that its Start runs first.
+	/// </summary>
+	static void Room(string scene) {
+		string id = scene.Split('.')[2];
+		Inspect(Add<DialogTuto>("DialogTuto"));
+		Inspect(Add<Narration>("Narration"));
+		Inspect(Add<SystHotSpot>("SystHotSpot"));
+		Inspect(Add<PauseGame>("PauseGame"));
+		if (Array.IndexOf(NEGOTIATING, id) >= 0) Inspect(Add<NegociateDeduct>("NegociateDeduct"));
+		Type walkType = typeof(WalkThrough).Assembly.GetType("WalkThrough_" + id.Replace('-', '_'));
+		GameObject go = new GameObject(walkType.Name);
+		Dictionary<FieldInfo, object> games = new Dictionary<FieldInfo, object>();
+		foreach (FieldInfo f in walkType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
+			if (f.FieldType == typeof(Translation[])) {
+				Translation[] all = new Translation[4];
+				for (int i = 0; i < all.Length; i++) {
+					all[i] = Inspect(go.AddComponent<Translation>());
+					all[i].puzzleID = i + 2;
+				}
+				games[f] = all;
+			} else if (f.FieldType == typeof(Translation)) games[f] = MiniGame(go.AddComponent<Translation>());
+			else if (f.FieldType == typeof(Picking)) games[f] = MiniGame(go.AddComponent<Picking>());
+			else if (f.FieldType == typeof(Puzzle))
+				games[f] = MiniGame(id == "4-3" || id == "6-2" ? go.AddComponent<PuzzleEX>() : go.AddComponent<Puzzle>());
+		}
+		RoomLoader loader = Inspect(Add<RoomLoader>("RoomLoader"));
+		loader.xyData = Resources.Load("Play/Room/xyData/" + id) as TextAsset;
+		WalkThrough game = (WalkThrough)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(walkType).Invoke(go, null);
+		foreach (KeyValuePair<FieldInfo, object> kv in games) kv.Key.SetValue(game, kv.Value);
+		Inspect(game);
+		game.room = loader;
+		loader.game = game;
+	}
+
+	static T MiniGame<T>(T game) where T : Component {
+		Inspect(game);
+		game.GetType().GetField("puzzleID").SetValue(game, 1);
+		return game;
+	}
+
+	static readonly Dictionary<string, int[]> SIZES = new Dictionary<string, int[]> {
+		{ "paper", new[] { 800, 600 } }, { "bigBoard", new[] { 616, 293 } }, { "optBoard", new[] { 535, 159 } },
+		{ "ctrlBoard", new[] { 854, 642 } }, { "pauseBase", new[] { 576, 377 } }, { "hotSpotTexL", new[] { 16, 40 } },
+		{ "hotSpotTexR", new[] { 16, 40 } }, { "hotSpotTexD", new[] { 24, 16 } }, { "negoItemTex", new[] { 200, 150 } } };
+	static readonly Dictionary<string, int> LENGTHS = new Dictionary<string, int> {
+		{ "ctrlHead", 2 }, { "tooltip", 3 }, { "texObjs", 8 }, { "texItem", 4 } };
+
+	/// <summary>
+	/// What a scene's inspector would hold: every unset public texture, texture array and skin of
+	/// a component gets a blank placeholder named after the field (full-screen for backgrounds,
+	/// fog, mist and dark covers).
+	/// </summary>
+	static T Inspect<T>(T component) where T : Component {
+		foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+			if (f.GetValue(component) != null) continue;
+			if (f.FieldType == typeof(GUISkin)) f.SetValue(component, Skin(f.Name));
+			else if (f.FieldType == typeof(Texture)) f.SetValue(component, Placeholder(f.Name));
+			else if (f.FieldType == typeof(Texture[])) {
+				int length;
+				Texture[] texs = new Texture[LENGTHS.TryGetValue(f.Name, out length) ? length : 1];
+				for (int i = 0; i < texs.Length; i++) texs[i] = Placeholder(f.Name + i);
+				f.SetValue(component, texs);
+			}
+		}
+		return component;
+	}
+
+	static Texture Placeholder(string name) {
+		int[] size;
+		string low = name.ToLower();
+		if (SIZES.TryGetValue(name, out size)) return Tex(name, size[0], size[1]);
+		if (low.Contains("dark") || low.Contains("fog") || low.Contains("mist") || low == "bg") return Tex(name, 1024, 768);
+		return Tex(name, 64, 64);
 	}
 
 	/// <summary>Starts at the first scene, or, with a scene name, builds the first scene's persistent

@@ -320,17 +320,17 @@ public class GameTravelogue
 			}
 			dark = Resources.Load( "black" ) as Texture;
 			texTravelogueEN = new Texture[(int)Page.ObjectSymbol]; //5
-			texTravelogueEN[(int)Page.Objective-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_objective" ) as Texture;
-			texTravelogueEN[(int)Page.Information-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_information" ) as Texture;
-			texTravelogueEN[(int)Page.ObjectSymbol-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_objectSymbol" ) as Texture;
-			texTravelogueEN[(int)Page.Character-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_character" ) as Texture;
-			texTravelogueEN[(int)Page.Place-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_place" ) as Texture;
+			texTravelogueEN[0] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_objective" ) as Texture;
+			texTravelogueEN[1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_information" ) as Texture;
+			texTravelogueEN[2] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_objectSymbol" ) as Texture;
+			texTravelogueEN[3] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_character" ) as Texture;
+			texTravelogueEN[4] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_en_place" ) as Texture;
 			texTravelogueFR = new Texture[(int)Page.ObjectSymbol]; //5
-			texTravelogueFR[(int)Page.Objective-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_objective" ) as Texture;
-			texTravelogueFR[(int)Page.Information-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_information" ) as Texture;
-			texTravelogueFR[(int)Page.ObjectSymbol-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_objectSymbol" ) as Texture;
-			texTravelogueFR[(int)Page.Character-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_character" ) as Texture;
-			texTravelogueFR[(int)Page.Place-1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_place" ) as Texture;
+			texTravelogueFR[0] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_objective" ) as Texture;
+			texTravelogueFR[1] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_information" ) as Texture;
+			texTravelogueFR[2] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_objectSymbol" ) as Texture;
+			texTravelogueFR[3] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_character" ) as Texture;
+			texTravelogueFR[4] = Resources.Load( "Play/Hud/Travelogue/trvl_icon_normal_fr_place" ) as Texture;
 			// Slots follow the ObjectSymbol enum order. Some slots use an item picture and others
 			// a journal-only picture.
 			texObjSym = new Texture[36];
