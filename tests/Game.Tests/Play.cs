@@ -33,6 +33,32 @@ static class Play {
 		Runner.Frame();
 	}
 
+	public static void Drag(float x1, float y1, float x2, float y2) {
+		Runner.SetMouse(x1, y1);
+		Runner.Queue(EventType.MouseDown);
+		Runner.Frame();
+		Runner.SetMouse(x2, y2);
+		Runner.Queue(EventType.MouseDrag);
+		Runner.Frame();
+		Runner.Queue(EventType.MouseUp);
+		Runner.Frame();
+	}
+
+	public static void Type(string text) {
+		foreach (char c in text) {
+			Runner.Queue(EventType.KeyDown, KeyCode.None, c);
+			Runner.Frame();
+		}
+	}
+
+	/// <summary>Opens the title menu in English, with the saves given as slot and name pairs.</summary>
+	public static string Title(params object[] saves) {
+		string data = Boot(language: "0", scene: "MenuScene");
+		for (int i = 0; i < saves.Length; i += 2) Globals.NewGame((int)saves[i], (string)saves[i + 1]);
+		Wait(1.5f);
+		return data;
+	}
+
 	/// <summary>The names and texts of what the last frame drew and can be seen.</summary>
 	public static string[] Shown() {
 		return Runner.screen.Where(d => d.alpha > 0).Select(d => d.kind + ":" + (d.text != "" ? d.text : d.style)).ToArray();
