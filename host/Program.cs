@@ -28,52 +28,58 @@ public static class Program {
 
 		string line;
 		while (!Runner.quit && (line = Console.ReadLine()) != null) {
-			string[] w = line.Trim().Split(new[] { ' ' }, 2);
-			if (w[0] == "") continue;
+			if (line.Trim() == "") continue;
 			Console.WriteLine("> " + line.Trim());
-			string rest = w.Length > 1 ? w[1] : "";
-			float[] n = Numbers(rest);
-			switch (w[0]) {
-			case "wait": Frames((int)Math.Round(n[0] * 60)); break;
-			case "move": Runner.SetMouse(n[0], n[1]); Frames(1); break;
-			case "click":
-				Runner.SetMouse(n[0], n[1]);
-				Runner.Queue(EventType.MouseDown);
-				Frames(1);
-				Runner.Queue(EventType.MouseUp);
-				Frames(1);
-				break;
-			case "drag":
-				Runner.SetMouse(n[0], n[1]);
-				Runner.Queue(EventType.MouseDown);
-				Frames(1);
-				for (int i = 1; i <= 10; i++) {
-					Runner.SetMouse(n[0] + (n[2] - n[0]) * i / 10, n[1] + (n[3] - n[1]) * i / 10);
-					Runner.Queue(EventType.MouseDrag);
-					Frames(1);
-				}
-				Runner.Queue(EventType.MouseUp);
-				Frames(1);
-				break;
-			case "key":
-				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), rest);
-				Runner.Queue(EventType.KeyDown, key);
-				Frames(1);
-				Runner.Queue(EventType.KeyUp, key);
-				Frames(1);
-				break;
-			case "type":
-				foreach (char c in rest) {
-					Runner.Queue(EventType.KeyDown, KeyCode.None, c);
-					Frames(1);
-				}
-				break;
-			case "screen": Print(); break;
-			case "quit": return 0;
-			default: Console.WriteLine("unknown command: " + w[0]); break;
-			}
+			if (!Command(line)) break;
 		}
 		return 0;
+	}
+
+	/// <summary>Plays one input command; false for quit.</summary>
+	public static bool Command(string line) {
+		string[] w = line.Trim().Split(new[] { ' ' }, 2);
+		string rest = w.Length > 1 ? w[1] : "";
+		float[] n = Numbers(rest);
+		switch (w[0]) {
+		case "wait": Frames((int)Math.Round(n[0] * 60)); break;
+		case "move": Runner.SetMouse(n[0], n[1]); Frames(1); break;
+		case "click":
+			Runner.SetMouse(n[0], n[1]);
+			Runner.Queue(EventType.MouseDown);
+			Frames(1);
+			Runner.Queue(EventType.MouseUp);
+			Frames(1);
+			break;
+		case "drag":
+			Runner.SetMouse(n[0], n[1]);
+			Runner.Queue(EventType.MouseDown);
+			Frames(1);
+			for (int i = 1; i <= 10; i++) {
+				Runner.SetMouse(n[0] + (n[2] - n[0]) * i / 10, n[1] + (n[3] - n[1]) * i / 10);
+				Runner.Queue(EventType.MouseDrag);
+				Frames(1);
+			}
+			Runner.Queue(EventType.MouseUp);
+			Frames(1);
+			break;
+		case "key":
+			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), rest);
+			Runner.Queue(EventType.KeyDown, key);
+			Frames(1);
+			Runner.Queue(EventType.KeyUp, key);
+			Frames(1);
+			break;
+		case "type":
+			foreach (char c in rest) {
+				Runner.Queue(EventType.KeyDown, KeyCode.None, c);
+				Frames(1);
+			}
+			break;
+		case "screen": Print(); break;
+		case "quit": return false;
+		default: Console.WriteLine("unknown command: " + w[0]); break;
+		}
+		return true;
 	}
 
 	static float[] Numbers(string text) {

@@ -73,7 +73,7 @@ public class MenuTests {
 		Assert.False(Globals.IsFullScreen());
 		Play.Click(500, 333);
 		Play.Wait(1f);
-		Play.Drag(400, 380, 560, 380);
+		Play.Do("drag 400 380 560 380");
 		Assert.Contains("BGM B&M_maintitle (loop) volume 0.50", Runner.Playing());
 		Play.Click(100, 690);
 		Play.Wait(1f);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -6,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Drives the real scenes through the host's scene table and the stand-in's runner, as a player would.</summary>
+/// <summary>Drives the real scenes through the host's scene table and input commands, as a player would.</summary>
 static class Play {
 	/// <summary>Starts the game afresh on a new empty data folder, with an options file when a language is given.</summary>
 	public static string Boot(string language = null, string scene = null) {
@@ -20,36 +21,20 @@ static class Play {
 		return data;
 	}
 
-	public static void Wait(float seconds) {
-		for (int i = 0; i < Math.Round(seconds * 60); i++) Runner.Frame();
+	/// <summary>Plays host input commands (wait, move, click, drag, key, type); none may throw in the game.</summary>
+	public static void Do(params string[] lines) {
+		foreach (string line in lines) Program.Command(line);
 		Assert.Empty(Runner.errors);
 	}
 
-	public static void Click(float x, float y) {
-		Runner.SetMouse(x, y);
-		Runner.Queue(EventType.MouseDown);
-		Runner.Frame();
-		Runner.Queue(EventType.MouseUp);
-		Runner.Frame();
+	/// <summary>Plays a script of input commands from tests/Game.Tests/Scripts.</summary>
+	public static void Script(string name) {
+		Do(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scripts", name + ".txt")).Where(l => l.Trim() != "").ToArray());
 	}
 
-	public static void Drag(float x1, float y1, float x2, float y2) {
-		Runner.SetMouse(x1, y1);
-		Runner.Queue(EventType.MouseDown);
-		Runner.Frame();
-		Runner.SetMouse(x2, y2);
-		Runner.Queue(EventType.MouseDrag);
-		Runner.Frame();
-		Runner.Queue(EventType.MouseUp);
-		Runner.Frame();
-	}
-
-	public static void Type(string text) {
-		foreach (char c in text) {
-			Runner.Queue(EventType.KeyDown, KeyCode.None, c);
-			Runner.Frame();
-		}
-	}
+	public static void Wait(float seconds) { Do("wait " + seconds.ToString(CultureInfo.InvariantCulture)); }
+	public static void Click(float x, float y) { Do("click " + x + " " + y); }
+	public static void Type(string text) { Do("type " + text); }
 
 	/// <summary>Opens the title menu in English, with the saves given as slot and name pairs.</summary>
 	public static string Title(params object[] saves) {
@@ -57,6 +42,14 @@ static class Play {
 		for (int i = 0; i < saves.Length; i += 2) Globals.NewGame((int)saves[i], (string)saves[i + 1]);
 		Wait(1.5f);
 		return data;
+	}
+
+	/// <summary>A new game in slot 0, as the menu starts it: the loading screen, then the first room.</summary>
+	public static void NewGame() {
+		Boot(language: "0", scene: "MenuScene");
+		Globals.NewGame(0, "BOB");
+		Globals.SelectGame(0);
+		Runner.LoadScene("LoadScene");
 	}
 
 	/// <summary>The names and texts of what the last frame drew and can be seen.</summary>
