@@ -159,6 +159,11 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>The first live behaviour of a type, for a driver that looks into a scene.</summary>
+		public static T Find<T>() where T : class {
+			return Live().OfType<T>().FirstOrDefault();
+		}
+
 		/// <summary>Every clip playing now, with its object's name.</summary>
 		public static List<string> Playing() {
 			return objects.SelectMany(o => o.components).OfType<AudioSource>().Where(a => a.playing)
