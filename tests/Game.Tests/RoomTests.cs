@@ -99,7 +99,8 @@ public class RoomTests {
 		Play.NewGame();
 		Globals.nextScene = "PlayScene.room.1-2.rainsuitPub";
 		Runner.LoadScene("LoadScene");
-		Play.Script("room1-2");
+		Play.Script("room1-2-to-timer");
+		Play.Script("room1-2-end");
 		Assert.Equal("PlayScene.room.1-3.britishMuseum", Runner.sceneName);
 		Assert.True(Narration.isVisible);
 		Assert.True(Globals.profile.inventory.ContainsItem(Item.Ch1_TicketPlan));
