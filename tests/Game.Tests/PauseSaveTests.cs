@@ -79,4 +79,55 @@ public class PauseSaveTests {
 		Play.Do("click 380 460", "wait 1");
 		Assert.Equal("MenuScene", Runner.sceneName);
 	}
+
+	[Fact]
+	public void AProfileReadsBackEveryFieldItSaved() {
+		Play.NewGame();
+		Play.Wait(0.1f);
+		GameProfile profile = new GameProfile("MAX");
+		profile.inventory.allowCombine = true;
+		profile.inventory.AddItem(Item.Ch2_Rope, true);
+		profile.inventory.AddItem(Item.Ch1_Hook, true);
+		profile.travelogue.AddObjective(2, Objective.ID_OBJECTIVE_CHAP02_01);
+		profile.travelogue.CompleteObjective(2, Objective.ID_OBJECTIVE_CHAP02_01);
+		profile.travelogue.AddObjective(6, Objective.ID_OBJECTIVE_CHAP06_02);
+		profile.travelogue.AddInformation(Information.ID_INFO_LEGISTRAPPORT);
+		profile.travelogue.AddObjectSymbol(Map.ID_MAP_PARIS, ObjectSymbol.ID_SYMBOLE_BULL);
+		profile.travelogue.AddCharacter(Character.ID_CHARACTER_OLRIK);
+		profile.travelogue.AddPlace(Map.ID_MAP_PORTSAID, Place.ID_PLACE_SUEZCANAL);
+		Globals.player = Actor.Main.PhilipMortimer;
+		profile.sceneName = "PlayScene.room.2-3.undergroundRoom";
+		profile.roomName = RoomName.Room.UndergroundRoom;
+		profile.roomProperty = "0|100Bg";
+		profile.saveStep = 7;
+		profile.saveProperty = "1010";
+		profile.saveMaximuTime = 90f;
+		profile.saveRemainTime = 42.5f;
+		string file = System.IO.Path.Combine(Runner.dataPath, "savDat4.bin");
+		profile.SaveGame(file);
+		Globals.player = Actor.Main.FrancisBlake;
+
+		GameProfile loaded = GameProfile.PreLoad(file);
+		loaded.Reset();
+		Assert.Equal("MAX", loaded.name);
+		Assert.True(loaded.inventory.allowCombine);
+		Assert.False(loaded.inventory.allowSwitch);
+		Assert.Equal(new[] { Item.Ch2_Rope, Item.Ch1_Hook }, new[] { loaded.inventory.GetItem(0).type, loaded.inventory.GetItem(1).type });
+		Assert.True(loaded.travelogue.IsCompletedObjective(2, Objective.ID_OBJECTIVE_CHAP02_01));
+		Assert.False(loaded.travelogue.IsCompletedObjective(6, Objective.ID_OBJECTIVE_CHAP06_02));
+		Assert.Equal(1, loaded.travelogue.CountObjective(6));
+		Assert.Equal(Information.ID_INFO_LEGISTRAPPORT, loaded.travelogue.GetInformation(0).type);
+		Assert.Equal(ObjectSymbol.ID_SYMBOLE_BULL, loaded.travelogue.GetObjectSymbol(Map.ID_MAP_PARIS, 0).type);
+		Assert.Equal(Character.ID_CHARACTER_OLRIK, loaded.travelogue.GetCharacter(0).type);
+		Assert.Equal(Place.ID_PLACE_SUEZCANAL, loaded.travelogue.GetPlace(Map.ID_MAP_PORTSAID, 0).type);
+		Assert.Equal(Actor.Main.PhilipMortimer, Globals.player);
+		Assert.Equal("PlayScene.room.2-3.undergroundRoom", loaded.sceneName);
+		Assert.Equal(RoomName.Room.UndergroundRoom, loaded.roomName);
+		Assert.Equal("0|100Bg", loaded.roomProperty);
+		Assert.Equal(7, loaded.saveStep);
+		Assert.Equal("1010", loaded.saveProperty);
+		Assert.Equal(90f, loaded.saveMaximuTime);
+		Assert.Equal(42.5f, loaded.saveRemainTime);
+		Assert.True(loaded.loadProgress);
+	}
 }
