@@ -44,9 +44,9 @@ public static class Program {
 		case "wait": Frames((int)Math.Round(n[0] * 60)); break;
 		case "move": Runner.SetMouse(n[0], n[1]); Frames(1); break;
 		case "click":
+			// A quick tap: press and release reach the game in the same frame.
 			Runner.SetMouse(n[0], n[1]);
 			Runner.Queue(EventType.MouseDown);
-			Frames(1);
 			Runner.Queue(EventType.MouseUp);
 			Frames(1);
 			break;

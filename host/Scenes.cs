@@ -30,6 +30,10 @@ public static class Scenes {
 			Inspect(Add<Narration>("Narration"));
 			Add<Load>("Load");
 		};
+		// The debug launcher's mini-games: puzzleID 0 runs the one that the launcher picked.
+		Runner.scenes["PlayScene.game.translation"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<Translation>("Translation"), 0); };
+		Runner.scenes["PlayScene.game.puzzle"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<PuzzleEX>("Puzzle"), 0); };
+		Runner.scenes["PlayScene.game.picking"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<Picking>("Picking"), 0); };
 		foreach (string room in ROOMS) {
 			string name = room;
 			Runner.scenes[name] = () => Room(name);
@@ -69,10 +73,7 @@ public static class Scenes {
 		foreach (FieldInfo f in walkType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
 			if (f.FieldType == typeof(Translation[])) {
 				Translation[] all = new Translation[4];
-				for (int i = 0; i < all.Length; i++) {
-					all[i] = Inspect(go.AddComponent<Translation>());
-					all[i].puzzleID = i + 2;
-				}
+				for (int i = 0; i < all.Length; i++) all[i] = MiniGame(go.AddComponent<Translation>(), i + 2);
 				games[f] = all;
 			} else if (f.FieldType == typeof(Translation)) games[f] = MiniGame(go.AddComponent<Translation>());
 			else if (f.FieldType == typeof(Picking)) games[f] = MiniGame(go.AddComponent<Picking>());
@@ -88,9 +89,11 @@ public static class Scenes {
 		loader.game = game;
 	}
 
-	static T MiniGame<T>(T game) where T : Component {
+	/// <summary>A mini-game with its puzzle id; its tutorial shows the first time it opens.</summary>
+	static T MiniGame<T>(T game, int id = 1) where T : Component {
 		Inspect(game);
-		game.GetType().GetField("puzzleID").SetValue(game, 1);
+		game.GetType().GetField("puzzleID").SetValue(game, id);
+		game.GetType().GetField("firstTime").SetValue(game, true);
 		return game;
 	}
 
