@@ -30,6 +30,11 @@ public static class Scenes {
 			Inspect(Add<Narration>("Narration"));
 			Add<Load>("Load");
 		};
+		// The debug launcher (started with --scene DebugScene) and its viewers.
+		Runner.scenes["DebugScene"] = () => Add<DebugScene>("DebugScene");
+		Runner.scenes["PlayScene.debug.dialog"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); Viewer<DebugDialog>(); };
+		Runner.scenes["PlayScene.debug.nego"] = () => { Inspect(Add<NegociateDeduct>("NegociateDeduct")); Viewer<DebugNego>(); };
+		Runner.scenes["PlayScene.debug.narra"] = () => { Inspect(Add<Narration>("Narration")); Viewer<DebugNarra>(); };
 		// The debug launcher's mini-games: puzzleID 0 runs the one that the launcher picked.
 		Runner.scenes["PlayScene.game.translation"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<Translation>("Translation"), 0); };
 		Runner.scenes["PlayScene.game.puzzle"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<PuzzleEX>("Puzzle"), 0); };
@@ -84,6 +89,16 @@ public static class Scenes {
 		loader.xyData = Resources.Load("Play/Room/xyData/" + id) as TextAsset;
 		WalkThrough game = (WalkThrough)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(walkType).Invoke(go, null);
 		foreach (KeyValuePair<FieldInfo, object> kv in games) kv.Key.SetValue(game, kv.Value);
+		Join(loader, game);
+	}
+
+	/// <summary>A viewer of the debug launcher: a walkthrough in a room with no layers, and the pause.</summary>
+	static void Viewer<T>() where T : WalkThrough, new() {
+		Inspect(Add<PauseGame>("PauseGame"));
+		Join(Inspect(Add<RoomLoader>("RoomLoader")), Add<T>(typeof(T).Name));
+	}
+
+	static void Join(RoomLoader loader, WalkThrough game) {
 		Inspect(game);
 		game.room = loader;
 		loader.game = game;

@@ -94,7 +94,7 @@ namespace UnityEngine {
 		public float alpha;
 		public override string ToString() {
 			return string.Format("{0} [{1},{2} {3}x{4}] \"{5}\"{6}{7}", kind, Mathf.RoundToInt(rect.x), Mathf.RoundToInt(rect.y),
-				Mathf.RoundToInt(rect.width), Mathf.RoundToInt(rect.height), text,
+				Mathf.RoundToInt(rect.width), Mathf.RoundToInt(rect.height), text.Replace("\n", "\\n"),
 				style == null ? "" : " style=" + style, alpha < 1f ? " alpha=" + alpha.ToString("0.00") : "");
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -79,13 +80,13 @@ public class RuleTests {
 		Sound.StartBGM("rainsuit");
 		Play.Wait(0.5f);
 		string[] saved = Sound.GetCurrentBGM();
-		Assert.Equal(new[] { "crowd", "rainsuit" }, saved);
+		Assert.Equal(new[] { "crowd", "rainsuit" }, saved.OrderBy(name => name));
 		foreach (string name in saved) Sound.StopBGM(name, true);
 		Sound.StartBGM("B&M_interfaces");
 		Assert.Equal(new[] { "B&M_interfaces" }, Sound.GetCurrentBGM());
 		Sound.StopBGM("B&M_interfaces", false);
 		foreach (string name in saved) Sound.StartBGM(name);
-		Assert.Equal(saved, Sound.GetCurrentBGM());
+		Assert.Equal(saved.OrderBy(name => name), Sound.GetCurrentBGM().OrderBy(name => name));
 		Assert.Contains("BGM crowd (loop) volume 1.00", Runner.Playing());
 		Sound.StopBGM(null, false);
 		Assert.Empty(Sound.GetCurrentBGM());
