@@ -18,6 +18,10 @@ public class DebugTests {
 		Assert.Equal(Information.ID_INFO_RAINSUITMATCHBOX, Globals.profile.travelogue.GetInformation(1).type);
 		Play.Wait(15f);
 		Assert.Contains("button:DeliveryMan", Play.Shown());
+		// A losing answer: game over gives an unnamed game back its cheat journal.
+		Play.Do("click 660 300", "wait 1", "click 500 600", "wait 0.5", "click 500 558", "wait 0.5", "click 500 470", "wait 0.5", "click 500 470", "wait 1.5");
+		Assert.Contains("box:Try again?", Play.Shown());
+		Assert.True(Globals.profile.travelogue.IsCompletedObjective(1, Objective.ID_OBJECTIVE_CHAP01_05));
 	}
 
 	[Fact]

@@ -29,7 +29,11 @@ static class Play {
 
 	/// <summary>Plays a script of input commands from tests/Game.Tests/Scripts.</summary>
 	public static void Script(string name) {
-		Do(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scripts", name + ".txt")).Where(l => l.Trim() != "").ToArray());
+		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scripts", name + ".txt"))) {
+			string[] w = line.Trim().Split(' ');
+			if (w[0] == "solve") Solve(w[1], w.Length > 2 ? w[2] : null);
+			else if (w[0] != "") Do(line);
+		}
 	}
 
 	public static void Wait(float seconds) { Do("wait " + seconds.ToString(CultureInfo.InvariantCulture)); }
@@ -50,6 +54,52 @@ static class Play {
 		Globals.NewGame(0, "BOB");
 		Globals.SelectGame(0);
 		Runner.LoadScene("LoadScene");
+	}
+
+	/// <summary>Where a piece is drawn, in any of its looks (plain, under the pointer, held).</summary>
+	public static Rect Drawn(string name) {
+		return Runner.screen.Last(d => d.text == name || d.text.StartsWith(name + "_")).rect;
+	}
+
+	/// <summary>Drags a drawn piece by a point of it that no piece drawn over it covers.</summary>
+	public static bool DragBy(string name, float dx, float dy) {
+		DrawItem piece = Runner.screen.Last(d => d.text == name || d.text.StartsWith(name + "_"));
+		var above = Runner.screen.Skip(Runner.screen.LastIndexOf(piece) + 1).Where(d => d.kind == "texture" && d.rect.width < 1024);
+		for (float x = piece.rect.x + 4; x < piece.rect.xMax; x += 8)
+			for (float y = piece.rect.y + 4; y < piece.rect.yMax; y += 8)
+				if (!above.Any(d => d.rect.Contains(new Vector2(x, y)))) {
+					Play.Do(string.Format("drag {0} {1} {2} {3}", x, y, x + dx, y + dy), "wait 0.3");
+					return true;
+				}
+		return false;
+	}
+
+	/// <summary>Drags a symbol of the rotated dictionary onto an answer slot, both found by their drawn place.</summary>
+	public static void Answer(int slot, char letter) {
+		Rect symbol = Runner.screen.First(d => d.text == "sym_" + letter).rect;
+		Rect quiz = Runner.screen.Where(d => d.kind == "button" && d.rect.y == 360).Select(d => d.rect).Distinct().OrderBy(r => r.x).ElementAt(slot);
+		Play.Do(string.Format("click {0} {1}", symbol.x + symbol.width / 2, symbol.y + symbol.height / 2), "wait 0.1",
+			string.Format("click {0} {1}", quiz.x + 34, quiz.y + 34), "wait 0.1");
+	}
+
+	/// <summary>Solves the mini-game on screen with this project's data: the puzzle's pieces joined
+	/// left to right, the picking's start block slid to its target, the translation's word typed in.</summary>
+	public static void Solve(string game, string word = null) {
+		if (game == "puzzle") {
+			string[] pieces = Runner.screen.Where(d => d.text.Length >= 2 && char.IsDigit(d.text[0]) && char.IsDigit(d.text[1])).Select(d => d.text.Substring(0, 2)).Distinct().OrderBy(n => n).ToArray();
+			foreach (float y in new[] { 300f, 80f }) {
+				if (!DragBy(pieces[0], 100 - Drawn(pieces[0]).x, y - Drawn(pieces[0]).y)) DragBy(pieces[1], 300 - Drawn(pieces[1]).x, y - Drawn(pieces[1]).y);
+				bool moved = true;
+				for (int i = 1; i < pieces.Length && moved; i++)
+					moved = DragBy(pieces[i], Drawn(pieces[0]).x + 200 * i - Drawn(pieces[i]).x, Drawn(pieces[0]).y - Drawn(pieces[i]).y);
+				if (moved) break;
+			}
+		} else if (game == "picking") {
+			DragBy("s2", 272, 0);
+		} else {
+			for (int i = 0; i < word.Length; i++) Answer(i, char.ToLower(word[i]));
+			Do("click 908 732");
+		}
 	}
 
 	/// <summary>The names and texts of what the last frame drew and can be seen.</summary>
