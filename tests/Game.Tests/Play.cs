@@ -27,11 +27,13 @@ static class Play {
 		Assert.Empty(Runner.errors);
 	}
 
-	/// <summary>Plays a script of input commands from tests/Game.Tests/Scripts.</summary>
+	/// <summary>Plays a script of input commands from tests/Game.Tests/Scripts; "solve GAME [WORD]"
+	/// solves the mini-game on screen and "script NAME" plays another script.</summary>
 	public static void Script(string name) {
 		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scripts", name + ".txt"))) {
 			string[] w = line.Trim().Split(' ');
 			if (w[0] == "solve") Solve(w[1], w.Length > 2 ? w[2] : null);
+			else if (w[0] == "script") Script(w[1]);
 			else if (w[0] != "") Do(line);
 		}
 	}
@@ -100,6 +102,12 @@ static class Play {
 			for (int i = 0; i < word.Length; i++) Answer(i, char.ToLower(word[i]));
 			Do("click 908 732");
 		}
+	}
+
+	/// <summary>Jumps to a room from the debug launcher's grid (chapter and room from 1), as a fresh unnamed game.</summary>
+	public static void Jump(int chapter, int room) {
+		Boot(language: "0", scene: "DebugScene");
+		Do("wait 0.1", string.Format("click {0} {1}", 104 + (room - 1) * 112, 84 + (chapter - 1) * 72), "wait 0.1");
 	}
 
 	/// <summary>The names and texts of what the last frame drew and can be seen.</summary>
