@@ -25,4 +25,24 @@ public class ChapterTests {
 		Play.Wait(76f);
 		Assert.Contains("box:Try again?", Play.Shown());
 	}
+
+	[Theory]
+	[InlineData(1, "PlayScene.room.2-2.archeoCampNight")]
+	[InlineData(2, "PlayScene.room.2-3.undergroundRoom")]
+	[InlineData(3, "PlayScene.room.2-4.tomb")]
+	[InlineData(4, "PlayScene.room.2-5.meetingRoom")]
+	[InlineData(5, "PlayScene.room.3-1.louvreYard")]
+	public void ChapterTwoRoomToItsExit(int room, string next) {
+		Play.Jump(2, room);
+		Play.Script("room2-" + room);
+		Assert.Equal(next, Runner.sceneName);
+	}
+
+	[Fact]
+	public void Room25sWrongSignEndsTheGame() {
+		Play.Jump(2, 5);
+		Play.Line("until box:Dialogue chap02 24.");
+		Play.Do("click 500 680", "wait 2", "click 445 145", "wait 2");
+		Assert.Contains("box:Try again?", Play.Shown());
+	}
 }

@@ -27,15 +27,21 @@ static class Play {
 		Assert.Empty(Runner.errors);
 	}
 
-	/// <summary>Plays a script of input commands from tests/Game.Tests/Scripts; "solve GAME [WORD]"
-	/// solves the mini-game on screen and "script NAME" plays another script.</summary>
+	/// <summary>Plays a script of lines (see Line) from tests/Game.Tests/Scripts.</summary>
 	public static void Script(string name) {
-		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scripts", name + ".txt"))) {
-			string[] w = line.Trim().Split(' ');
-			if (w[0] == "solve") Solve(w[1], w.Length > 2 ? w[2] : null);
-			else if (w[0] == "script") Script(w[1]);
-			else if (w[0] != "") Do(line);
-		}
+		foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scripts", name + ".txt"))) Line(line);
+	}
+
+	/// <summary>One script line: a host input command, or "solve GAME [WORD]", "script NAME", or
+	/// "until KIND:TEXT", which waits (a minute at most) until such a draw, by its start, can be seen.</summary>
+	public static void Line(string line) {
+		string[] w = line.Trim().Split(new[] { ' ' }, 2);
+		if (w[0] == "solve") Solve(w[1].Split(' ')[0], w[1].Contains(" ") ? w[1].Split(' ')[1] : null);
+		else if (w[0] == "script") Script(w[1]);
+		else if (w[0] == "until") {
+			for (int i = 0; i < 600 && !Shown().Any(s => s.StartsWith(w[1])); i++) Do("wait 0.1");
+			Assert.Contains(Shown(), s => s.StartsWith(w[1]));
+		} else if (w[0] != "") Do(line);
 	}
 
 	public static void Wait(float seconds) { Do("wait " + seconds.ToString(CultureInfo.InvariantCulture)); }
