@@ -27,14 +27,17 @@ public class ChapterTests {
 	}
 
 	[Theory]
-	[InlineData(1, "PlayScene.room.2-2.archeoCampNight")]
-	[InlineData(2, "PlayScene.room.2-3.undergroundRoom")]
-	[InlineData(3, "PlayScene.room.2-4.tomb")]
-	[InlineData(4, "PlayScene.room.2-5.meetingRoom")]
-	[InlineData(5, "PlayScene.room.3-1.louvreYard")]
-	public void ChapterTwoRoomToItsExit(int room, string next) {
-		Play.Jump(2, room);
-		Play.Script("room2-" + room);
+	[InlineData(2, 1, "PlayScene.room.2-2.archeoCampNight")]
+	[InlineData(2, 2, "PlayScene.room.2-3.undergroundRoom")]
+	[InlineData(2, 3, "PlayScene.room.2-4.tomb")]
+	[InlineData(2, 4, "PlayScene.room.2-5.meetingRoom")]
+	[InlineData(2, 5, "PlayScene.room.3-1.louvreYard")]
+	[InlineData(3, 1, "PlayScene.room.3-2.elyseePalace01")]
+	[InlineData(3, 2, "PlayScene.room.3-3.elyseePalace02")]
+	[InlineData(3, 3, "PlayScene.room.4-1.biblicalSchoolYard")]
+	public void ARoomPlayedToItsExit(int chapter, int room, string next) {
+		Play.Jump(chapter, room);
+		Play.Script("room" + chapter + "-" + room);
 		Assert.Equal(next, Runner.sceneName);
 	}
 
@@ -43,6 +46,14 @@ public class ChapterTests {
 		Play.Jump(2, 5);
 		Play.Line("until box:Dialogue chap02 24.");
 		Play.Do("click 500 680", "wait 2", "click 445 145", "wait 2");
+		Assert.Contains("box:Try again?", Play.Shown());
+	}
+
+	[Fact]
+	public void Room31sTimerRunningOutEndsTheGame() {
+		Play.Jump(3, 1);
+		Play.Script("room3-1-to-timer");
+		Play.Wait(61f);
 		Assert.Contains("box:Try again?", Play.Shown());
 	}
 }
