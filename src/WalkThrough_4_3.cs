@@ -591,7 +591,7 @@ public class WalkThrough_4_3 : WalkThrough
 		{
 			if (inventory.GetItem(i).type == Item.Blank)
 				itemBlake = inventory.GetItem(i);
-			else if (inventory.GetItem(i).type == Item.Ch4_OilBottle)
+			else if (inventory.GetItem(i).type == Item.Ch4_OldLighter)
 				itemMortimer = inventory.GetItem(i);
 		}
 		
@@ -605,9 +605,9 @@ public class WalkThrough_4_3 : WalkThrough
 			}
 			if (itemMortimer == null)
 			{
-				inventory.AddItem(Item.Ch4_OilBottle, true);
+				inventory.AddItem(Item.Ch4_OldLighter, true);
 				itemMortimer = inventory.GetItem(count);
-				inventory.RemoveItem(Item.Ch4_OilBottle);
+				inventory.RemoveItem(Item.Ch4_OldLighter);
 			}
 		}
 		

@@ -35,6 +35,10 @@ public class ChapterTests {
 	[InlineData(3, 1, "PlayScene.room.3-2.elyseePalace01")]
 	[InlineData(3, 2, "PlayScene.room.3-3.elyseePalace02")]
 	[InlineData(3, 3, "PlayScene.room.4-1.biblicalSchoolYard")]
+	[InlineData(4, 1, "PlayScene.room.4-2.fatherHenrisOffice")]
+	[InlineData(4, 2, "PlayScene.room.4-3.biblicalSchoolYard")]
+	[InlineData(4, 3, "PlayScene.room.4-4.fatherHenrisOffice")]
+	[InlineData(4, 4, "PlayScene.room.5-1.archeoCamp")]
 	public void ARoomPlayedToItsExit(int chapter, int room, string next) {
 		Play.Jump(chapter, room);
 		Play.Script("room" + chapter + "-" + room);
@@ -54,6 +58,13 @@ public class ChapterTests {
 		Play.Jump(3, 1);
 		Play.Script("room3-1-to-timer");
 		Play.Wait(61f);
+		Assert.Contains("box:Try again?", Play.Shown());
+	}
+
+	[Fact]
+	public void Room42sWrongAnswerEndsTheGame() {
+		Play.Jump(4, 2);
+		foreach (string line in new[] { "until box:Question c04 d01 s01", "click 500 470", "wait 0.5", "click 500 558", "until box:Lost c04 d01 s01 l01", "click 500 470", "wait 1.5" }) Play.Line(line);
 		Assert.Contains("box:Try again?", Play.Shown());
 	}
 }

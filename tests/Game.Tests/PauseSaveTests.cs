@@ -130,4 +130,20 @@ public class PauseSaveTests {
 		Assert.Equal(42.5f, loaded.saveRemainTime);
 		Assert.True(loaded.loadProgress);
 	}
+
+	[Fact]
+	public void AContinuedRoom43SwapsTheLighterOnAPlayerSwitch() {
+		Play.NewGame();
+		Globals.nextScene = "PlayScene.room.4-3.biblicalSchoolYard";
+		Runner.LoadScene("LoadScene");
+		Play.Wait(16f);
+		Play.Do(QUIT_TO_MENU);
+		Play.Do(CONTINUE_SLOT_0);
+		Play.Do("wait 5", "move 500 760", "wait 0.7", "click 30 730", "wait 1");
+		Assert.Equal(Actor.Main.PhilipMortimer, Globals.player);
+		GameInventory inventory = Globals.profile.inventory;
+		Assert.True(inventory.ContainsItem(Item.Ch4_OldLighter));
+		Assert.True(inventory.ContainsItem(Item.Ch4_OilBottle));
+		Assert.Equal(4, inventory.CountItem());
+	}
 }

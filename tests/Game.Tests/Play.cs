@@ -13,6 +13,7 @@ static class Play {
 	public static string Boot(string language = null, string scene = null) {
 		Runner.Reset();
 		Globals.language = Globals.Language.Max;
+		Globals.player = Actor.Main.FrancisBlake;
 		string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		if (language != null) File.WriteAllLines(Path.Combine(data, "options.bin"), new[] { language, "1", "1", "True" });
