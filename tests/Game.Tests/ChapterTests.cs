@@ -39,6 +39,9 @@ public class ChapterTests {
 	[InlineData(4, 2, "PlayScene.room.4-3.biblicalSchoolYard")]
 	[InlineData(4, 3, "PlayScene.room.4-4.fatherHenrisOffice")]
 	[InlineData(4, 4, "PlayScene.room.5-1.archeoCamp")]
+	[InlineData(5, 1, "PlayScene.room.5-2.secretAirfield")]
+	[InlineData(5, 2, "PlayScene.room.5-3.planeInside")]
+	[InlineData(5, 3, "PlayScene.room.6-1.portSaidShop")]
 	public void ARoomPlayedToItsExit(int chapter, int room, string next) {
 		Play.Jump(chapter, room);
 		Play.Script("room" + chapter + "-" + room);
@@ -65,6 +68,16 @@ public class ChapterTests {
 	public void Room42sWrongAnswerEndsTheGame() {
 		Play.Jump(4, 2);
 		foreach (string line in new[] { "until box:Question c04 d01 s01", "click 500 470", "wait 0.5", "click 500 558", "until box:Lost c04 d01 s01 l01", "click 500 470", "wait 1.5" }) Play.Line(line);
+		Assert.Contains("box:Try again?", Play.Shown());
+	}
+
+	[Fact]
+	public void Room53sTimerRunningOutEndsTheGame() {
+		Play.Jump(5, 3);
+		Play.Line("wait 8");
+		Play.Line("click 100 100");
+		Play.Line("until box:Dialogue chap05 19.");
+		Play.Do("click 500 680", "wait 121");
 		Assert.Contains("box:Try again?", Play.Shown());
 	}
 }
