@@ -42,6 +42,7 @@ public class ChapterTests {
 	[InlineData(5, 1, "PlayScene.room.5-2.secretAirfield")]
 	[InlineData(5, 2, "PlayScene.room.5-3.planeInside")]
 	[InlineData(5, 3, "PlayScene.room.6-1.portSaidShop")]
+	[InlineData(6, 1, "PlayScene.room.6-2.morenosLab")]
 	public void ARoomPlayedToItsExit(int chapter, int room, string next) {
 		Play.Jump(chapter, room);
 		Play.Script("room" + chapter + "-" + room);
@@ -78,6 +79,29 @@ public class ChapterTests {
 		Play.Line("click 100 100");
 		Play.Line("until box:Dialogue chap05 19.");
 		Play.Do("click 500 680", "wait 121");
+		Assert.Contains("box:Try again?", Play.Shown());
+	}
+
+	[Fact]
+	public void Room62EndsTheGameOnTheCreditsAndAWrongValveCostsFifteenSeconds() {
+		Play.Jump(6, 2);
+		Play.Script("room6-2-to-valves");
+		float before = Runner.screen.Find(d => d.text == "timeLife").rect.width;
+		Play.Do("click 630 430");
+		Play.Line("until box:Dialogue chap06 23.");
+		Play.Do("click 500 680", "wait 0.1");
+		Assert.InRange(Runner.screen.Find(d => d.text == "timeLife").rect.width, before - 140, before - 125);
+		Play.Do("wait 2");
+		Play.Script("room6-2-end");
+		Assert.Equal("MenuScene", Runner.sceneName);
+		Assert.Contains("texture:headCredits_EN", Play.Shown());
+	}
+
+	[Fact]
+	public void Room61sWrongAnswerEndsTheGame() {
+		Play.Jump(6, 1);
+		foreach (string line in new[] { "wait 15", "click 660 310", "until box:Dialogue chap06 01.", "click 500 680", "until box:Question c06 n01 s01",
+			"click 500 470", "wait 0.5", "click 500 558", "until box:Lost c06 n01 s01 l01", "click 500 470", "wait 1.5" }) Play.Line(line);
 		Assert.Contains("box:Try again?", Play.Shown());
 	}
 }

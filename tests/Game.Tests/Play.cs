@@ -85,7 +85,7 @@ static class Play {
 
 	/// <summary>Drags a symbol of the rotated dictionary onto an answer slot, both found by their drawn place.</summary>
 	public static void Answer(int slot, char letter) {
-		Rect symbol = Runner.screen.First(d => d.text == "sym_" + letter).rect;
+		Rect symbol = Runner.screen.First(d => d.kind == "texture" && d.text.Length == 5 && d.text[3] == '_' && d.text[4] == letter).rect;
 		Rect quiz = Runner.screen.Where(d => d.kind == "button" && d.rect.y == 360).Select(d => d.rect).Distinct().OrderBy(r => r.x).ElementAt(slot);
 		Play.Do(string.Format("click {0} {1}", symbol.x + symbol.width / 2, symbol.y + symbol.height / 2), "wait 0.1",
 			string.Format("click {0} {1}", quiz.x + 34, quiz.y + 34), "wait 0.1");
