@@ -146,4 +146,20 @@ public class PauseSaveTests {
 		Assert.True(inventory.ContainsItem(Item.Ch4_OilBottle));
 		Assert.Equal(4, inventory.CountItem());
 	}
+
+	[Fact]
+	public void EveryRoomReadsBackTheStateItWrites() {
+		System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		foreach (string scene in Scenes.ROOMS) {
+			string[] id = scene.Split('.')[2].Split('-');
+			Play.Jump(int.Parse(id[0]), int.Parse(id[1]));
+			Play.Wait(1f);
+			WalkThrough game = Runner.Find<WalkThrough>();
+			System.Reflection.MethodInfo get = game.GetType().GetMethod("GetSaveString", hidden);
+			string saved = (string)get.Invoke(game, null);
+			game.GetType().GetMethod("SetSaveString", hidden).Invoke(game, new object[] { saved });
+			Assert.Equal(saved, (string)get.Invoke(game, null));
+			Play.Wait(0.1f);
+		}
+	}
 }
