@@ -14,15 +14,19 @@ namespace UnityEngine {
 			GameObject go = new GameObject(src.name + "(Clone)");
 			go.active = src.active;
 			go.transform.CopyFrom(src.transform);
+			List<Component> copies = new List<Component>();
 			foreach (Component c in src.components) {
 				if (c is Transform) continue;
 				Component copy = (Component)c.MemberwiseCloneComponent();
 				copy.gameObject = go;
+				copy.destroyed = false;
 				go.components.Add(copy);
-				Runner.Added(copy);
+				copies.Add(copy);
 			}
 			foreach (Transform child in src.transform.children.ToArray())
 				((GameObject)Instantiate(child.gameObject)).transform.parent = go.transform;
+			// As in Unity, the clone's behaviours wake once the whole object is copied.
+			foreach (Component copy in copies) Runner.Added(copy);
 			return go;
 		}
 
@@ -122,8 +126,20 @@ namespace UnityEngine {
 		public void RecalculateBounds() { }
 	}
 
+	/// <summary>Reading mesh gives this filter its own copy of a mesh it does not own yet (a clone's).</summary>
 	public class MeshFilter : Component {
-		public Mesh mesh = new Mesh();
+		Mesh current = new Mesh();
+		object owner;
+		public Mesh mesh {
+			get {
+				if (owner != this) {
+					current = new Mesh { name = current.name, vertices = (Vector3[])current.vertices.Clone(), uv = (Vector2[])current.uv.Clone(), triangles = (int[])current.triangles.Clone() };
+					owner = this;
+				}
+				return current;
+			}
+			set { current = value; owner = this; }
+		}
 	}
 
 	public class Material : Object {
@@ -131,8 +147,20 @@ namespace UnityEngine {
 		public Vector2 mainTextureOffset;
 	}
 
+	/// <summary>Reading material gives this renderer its own copy of one it does not own yet.</summary>
 	public class Renderer : Component {
-		public Material material = new Material();
+		Material current = new Material();
+		object owner;
+		public Material material {
+			get {
+				if (owner != this) {
+					current = new Material { name = current.name, mainTexture = current.mainTexture, mainTextureOffset = current.mainTextureOffset };
+					owner = this;
+				}
+				return current;
+			}
+			set { current = value; owner = this; }
+		}
 	}
 
 	public class Camera : Behaviour {
