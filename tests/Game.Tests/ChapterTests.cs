@@ -12,13 +12,6 @@ public class ChapterTests {
 	}
 
 	[Fact]
-	public void Room13ToChapterTwo() {
-		Play.Jump(1, 3);
-		Play.Script("room1-3");
-		Assert.Equal("PlayScene.room.2-1.archeoCampDay", Runner.sceneName);
-	}
-
-	[Fact]
 	public void Room12sTimerRunningOutEndsTheGame() {
 		Play.Jump(1, 2);
 		Play.Script("room1-2-to-timer");
@@ -27,6 +20,8 @@ public class ChapterTests {
 	}
 
 	[Theory]
+	[InlineData(1, 2, "PlayScene.room.1-3.britishMuseum")]
+	[InlineData(1, 3, "PlayScene.room.2-1.archeoCampDay")]
 	[InlineData(2, 1, "PlayScene.room.2-2.archeoCampNight")]
 	[InlineData(2, 2, "PlayScene.room.2-3.undergroundRoom")]
 	[InlineData(2, 3, "PlayScene.room.2-4.tomb")]

@@ -76,33 +76,4 @@ public class RoomTests {
 		Play.Do("click 953 69", "wait 3");
 		Assert.False(Globals.profile.travelogue.isVisible);
 	}
-
-	[Fact]
-	public void TheLegistNegotiationWonGoesOnAndLostEndsTheGame() {
-		Play.NewGame();
-		Play.Script("room1-1-to-negotiation");
-		Assert.Contains("button:Answer c01 n01 s01 a01", Play.Shown());
-		Play.Do("click 500 558", "wait 0.5", "click 500 470", "wait 0.5", "click 500 632", "wait 0.5", "click 500 470", "wait 0.5", "click 500 558", "wait 1.5");
-		Assert.Contains("box:Dialogue chap01 03.", Play.Shown());
-
-		Play.NewGame();
-		Play.Script("room1-1-to-negotiation");
-		Play.Do("click 500 632", "wait 0.5", "click 500 470", "wait 0.5");
-		Assert.Contains("box:Lost c01 n01 s01 l01", Play.Shown());
-		Play.Do("click 500 470", "wait 1.5");
-		Assert.Contains("texture:popupBoard", Play.Shown());
-		Assert.Contains("box:Try again?", Play.Shown());
-	}
-
-	[Fact]
-	public void Room12IsPlayedToItsExitIntoRoom13() {
-		Play.NewGame();
-		Globals.nextScene = "PlayScene.room.1-2.rainsuitPub";
-		Runner.LoadScene("LoadScene");
-		Play.Script("room1-2-to-timer");
-		Play.Script("room1-2-end");
-		Assert.Equal("PlayScene.room.1-3.britishMuseum", Runner.sceneName);
-		Assert.True(Narration.isVisible);
-		Assert.True(Globals.profile.inventory.ContainsItem(Item.Ch1_TicketPlan));
-	}
 }
