@@ -50,7 +50,8 @@ public class DebugTests {
 	public void TheNarrationViewerShowsANarration() {
 		Launcher();
 		Play.Do("click 808 540", "wait 0.5");
-		Assert.Contains("button:ID_CHAP1_INTRO", Play.Shown());
+		// The buttons wait for a narration still playing from an earlier scene to end.
+		Play.Line("until button:ID_CHAP1_INTRO");
 		Play.Do("click 112 72", "wait 3");
 		Assert.StartsWith("box:The story goes on: chap1 intro", Play.Shown().Single(s => s.StartsWith("box:The")));
 		Assert.DoesNotContain("button:ID_CHAP1_INTRO", Play.Shown());
