@@ -95,7 +95,7 @@ public static class Program {
 
 	/// <summary>The scene, every item the last Repaint drew that can be seen, then what plays.</summary>
 	static void Print() {
-		Console.WriteLine("scene " + Runner.sceneName);
+		Console.WriteLine("scene " + Runner.screenScene);
 		foreach (DrawItem item in Runner.screen) if (item.alpha > 0f) Console.WriteLine("  " + item);
 		foreach (string clip in Runner.Playing()) Console.WriteLine("  audio " + clip);
 	}

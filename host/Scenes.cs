@@ -36,9 +36,9 @@ public static class Scenes {
 		Runner.scenes["PlayScene.debug.nego"] = () => { Inspect(Add<NegociateDeduct>("NegociateDeduct")); Viewer<DebugNego>(); };
 		Runner.scenes["PlayScene.debug.narra"] = () => { Inspect(Add<Narration>("Narration")); Viewer<DebugNarra>(); };
 		// The debug launcher's mini-games: puzzleID 0 runs the one that the launcher picked.
-		Runner.scenes["PlayScene.game.translation"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<Translation>("Translation"), 0); };
-		Runner.scenes["PlayScene.game.puzzle"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<PuzzleEX>("Puzzle"), 0); };
-		Runner.scenes["PlayScene.game.picking"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<Picking>("Picking"), 0); };
+		Runner.scenes["PlayScene.game.translation"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<Translation>("Translation"), true, 0); };
+		Runner.scenes["PlayScene.game.puzzle"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<PuzzleEX>("Puzzle"), true, 0); };
+		Runner.scenes["PlayScene.game.picking"] = () => { Inspect(Add<DialogTuto>("DialogTuto")); MiniGame(Add<Picking>("Picking"), true, 0); };
 		foreach (string room in ROOMS) {
 			string name = room;
 			Runner.scenes[name] = () => Room(name);
@@ -75,15 +75,17 @@ public static class Scenes {
 		Type walkType = typeof(WalkThrough).Assembly.GetType("WalkThrough_" + id.Replace('-', '_'));
 		GameObject go = new GameObject(walkType.Name);
 		Dictionary<FieldInfo, object> games = new Dictionary<FieldInfo, object>();
+		// The story meets the translation in room 1-1, the puzzle and the picking in room 1-3.
+		bool first = id == "1-1" || id == "1-3";
 		foreach (FieldInfo f in walkType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
 			if (f.FieldType == typeof(Translation[])) {
 				Translation[] all = new Translation[4];
-				for (int i = 0; i < all.Length; i++) all[i] = MiniGame(go.AddComponent<Translation>(), i + 2);
+				for (int i = 0; i < all.Length; i++) all[i] = MiniGame(go.AddComponent<Translation>(), first, i + 2);
 				games[f] = all;
-			} else if (f.FieldType == typeof(Translation)) games[f] = MiniGame(go.AddComponent<Translation>());
-			else if (f.FieldType == typeof(Picking)) games[f] = MiniGame(go.AddComponent<Picking>());
+			} else if (f.FieldType == typeof(Translation)) games[f] = MiniGame(go.AddComponent<Translation>(), first);
+			else if (f.FieldType == typeof(Picking)) games[f] = MiniGame(go.AddComponent<Picking>(), first);
 			else if (f.FieldType == typeof(Puzzle))
-				games[f] = MiniGame(id == "4-3" || id == "6-2" ? go.AddComponent<PuzzleEX>() : go.AddComponent<Puzzle>());
+				games[f] = MiniGame(id == "4-3" || id == "6-2" ? go.AddComponent<PuzzleEX>() : go.AddComponent<Puzzle>(), first);
 		}
 		RoomLoader loader = Inspect(Add<RoomLoader>("RoomLoader"));
 		loader.xyData = Resources.Load("Play/Room/xyData/" + id) as TextAsset;
@@ -104,11 +106,11 @@ public static class Scenes {
 		loader.game = game;
 	}
 
-	/// <summary>A mini-game with its puzzle id; its tutorial shows the first time it opens.</summary>
-	static T MiniGame<T>(T game, int id = 1) where T : Component {
+	/// <summary>A mini-game with its puzzle id; firstTime, where the player meets it, shows its tutorial.</summary>
+	static T MiniGame<T>(T game, bool firstTime, int id = 1) where T : Component {
 		Inspect(game);
 		game.GetType().GetField("puzzleID").SetValue(game, id);
-		game.GetType().GetField("firstTime").SetValue(game, true);
+		game.GetType().GetField("firstTime").SetValue(game, firstTime);
 		return game;
 	}
 

@@ -16,8 +16,9 @@ namespace UnityEngine {
 		public static string dataPath = Path.Combine(Directory.GetCurrentDirectory(), "data");
 		public static bool quit;
 		public static string sceneName;
-		/// <summary>What the last Repaint drew, in draw order.</summary>
+		/// <summary>What the last Repaint drew, in draw order, and the scene that drew it.</summary>
 		public static List<DrawItem> screen = new List<DrawItem>();
+		public static string screenScene;
 		/// <summary>Exceptions thrown by the game's messages; each is also printed, as Unity logs them.</summary>
 		public static List<Exception> errors = new List<Exception>();
 
@@ -139,6 +140,7 @@ namespace UnityEngine {
 			foreach (Event e in queue) Gui(order, e);
 			queue.Clear();
 			screen = new List<DrawItem>();
+			screenScene = sceneName;
 			order.Reverse();
 			Gui(order, new Event(EventType.Repaint, new Vector2(Input.mouseX, Input.mouseY)));
 

@@ -64,6 +64,24 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void TheScreenPrintNamesTheSceneThatDrewItInTheFrameOfALoad() {
+		Play.Title(1, "ZOE");
+		Play.Click(490, 500);
+		Play.Wait(1f);
+		Play.Click(500, 333);
+		Play.Wait(1f);
+		Play.Click(350, 600);
+		for (int i = 0; i < 600 && Runner.sceneName == "MenuScene"; i++) Runner.Frame();
+		StringWriter printed = new StringWriter();
+		System.Console.SetOut(printed);
+		Play.Do("screen");
+		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+		Assert.Equal("LoadScene", Runner.sceneName);
+		Assert.StartsWith("scene MenuScene", printed.ToString());
+		Assert.Contains("\"bgSand\"", printed.ToString());
+	}
+
+	[Fact]
 	public void OptionsChangeVolumeDisplayAndLanguageAndSaveThem() {
 		string data = Play.Title();
 		Play.Click(340, 460);

@@ -51,6 +51,14 @@ public class MiniGameTests {
 		Assert.Contains("texture:texCore", Play.Shown());
 		Assert.Contains("box:7", Play.Shown());
 		Assert.InRange(Play.Drawn("01").x, 512, 768);
+		Assert.DoesNotContain("texture:texObjs0", Play.Shown());
+		// Every two stages done show one more object and take one from the counter.
+		for (int stage = 0; stage < 4; stage++) { Play.Solve("puzzle"); Play.Wait(1.5f); }
+		Assert.Contains("texture:texObjs1", Play.Shown());
+		Assert.Contains("box:5", Play.Shown());
+		Play.Solve("puzzle");
+		Play.Wait(3f);
+		Assert.Contains("box:Well done!", Play.Shown());
 
 		Launch("puzzle", 6);
 		Assert.Equal(Play.Drawn("01").x + 200, Play.Drawn("02").x);

@@ -86,9 +86,11 @@ static class Play {
 	/// <summary>Drags a symbol of the rotated dictionary onto an answer slot, both found by their drawn place.</summary>
 	public static void Answer(int slot, char letter) {
 		Rect symbol = Runner.screen.First(d => d.kind == "texture" && d.text.Length == 5 && d.text[3] == '_' && d.text[4] == letter).rect;
-		Rect quiz = Runner.screen.Where(d => d.kind == "button" && d.rect.y == 360).Select(d => d.rect).Distinct().OrderBy(r => r.x).ElementAt(slot);
+		Rect quiz = Runner.screen.Where(d => d.kind == "button" && d.rect.x >= 500 && d.rect.y >= 360 && d.rect.y < 702).Select(d => d.rect)
+			.Distinct().OrderBy(r => r.y).ThenBy(r => r.x).ElementAt(slot);
+		Assert.True(quiz.xMax <= 1024 && quiz.yMax <= 768, "slot off screen: " + quiz);
 		Play.Do(string.Format("click {0} {1}", symbol.x + symbol.width / 2, symbol.y + symbol.height / 2), "wait 0.1",
-			string.Format("click {0} {1}", quiz.x + 34, quiz.y + 34), "wait 0.1");
+			string.Format("click {0} {1}", quiz.x + quiz.width / 2, quiz.y + quiz.height / 2), "wait 0.1");
 	}
 
 	/// <summary>Solves the mini-game on screen with this project's data: the puzzle's pieces joined
