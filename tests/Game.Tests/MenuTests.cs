@@ -58,27 +58,19 @@ public class MenuTests {
 		Assert.Contains("box:British Museum", Play.Shown());
 		Assert.Contains("texture:BritishMuseum", Play.Shown());
 		Play.Click(350, 600);
-		Play.Wait(1f);
-		Assert.Equal("ZOE", Globals.profile.name);
-		Assert.Equal("PlayScene.room.1-1.britishMuseum", Runner.sceneName);
-	}
-
-	[Fact]
-	public void TheScreenPrintNamesTheSceneThatDrewItInTheFrameOfALoad() {
-		Play.Title(1, "ZOE");
-		Play.Click(490, 500);
-		Play.Wait(1f);
-		Play.Click(500, 333);
-		Play.Wait(1f);
-		Play.Click(350, 600);
+		// In the frame of the load, the screen print names the scene whose draws follow.
 		for (int i = 0; i < 600 && Runner.sceneName == "MenuScene"; i++) Runner.Frame();
+		TextWriter console = System.Console.Out;
 		StringWriter printed = new StringWriter();
 		System.Console.SetOut(printed);
 		Play.Do("screen");
-		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+		System.Console.SetOut(console);
 		Assert.Equal("LoadScene", Runner.sceneName);
 		Assert.StartsWith("scene MenuScene", printed.ToString());
 		Assert.Contains("\"bgSand\"", printed.ToString());
+		Play.Wait(1f);
+		Assert.Equal("ZOE", Globals.profile.name);
+		Assert.Equal("PlayScene.room.1-1.britishMuseum", Runner.sceneName);
 	}
 
 	[Fact]
