@@ -40,9 +40,10 @@ public class PuzzleEX : Puzzle
 			// linked node chain
 			if(lastRoot %2 == 1)
 			{
-				Vector2 p = roots[lastRoot-1].childs[0].pos;
-				p.x += texObjs[0].width /2;
-				p.y += texObjs[0].height /2;
+				PuzzNode prev = roots[lastRoot-1].childs[0];
+				Vector2 p = prev.pos;
+				p.x += prev.off.x + prev.tex[0].width/2;
+				p.y += prev.off.y + prev.tex[0].height/2;
 				
 				PuzzNode node = roots[lastRoot].childs[0];
 				p.x -= node.off.x + node.tex[0].width/2;

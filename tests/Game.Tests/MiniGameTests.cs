@@ -52,8 +52,14 @@ public class MiniGameTests {
 		Assert.Contains("box:7", Play.Shown());
 		Assert.InRange(Play.Drawn("01").x, 512, 768);
 		Assert.DoesNotContain("texture:texObjs0", Play.Shown());
-		// Every two stages done show one more object and take one from the counter.
-		for (int stage = 0; stage < 4; stage++) { Play.Solve("puzzle"); Play.Wait(1.5f); }
+		// Every two stages done show one more object and take one from the counter; an odd stage's
+		// first piece starts where the previous stage's first piece lies.
+		for (int stage = 0; stage < 4; stage++) {
+			Play.Solve("puzzle");
+			Rect first = Play.Drawn((stage * 2 + 1).ToString("00"));
+			Play.Wait(1.5f);
+			if (stage % 2 == 0) Assert.Equal(first, Play.Drawn((stage * 2 + 3).ToString("00")));
+		}
 		Assert.Contains("texture:texObjs1", Play.Shown());
 		Assert.Contains("box:5", Play.Shown());
 		Play.Solve("puzzle");
