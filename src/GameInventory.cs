@@ -427,9 +427,8 @@ public class GameInventory
     Rect playerSwitchRect = new Rect(0, Globals.GAME_HEIGHT - playButtonTax.height * (MAX_INVENT_MOVE - invMove) / MAX_INVENT_MOVE, playButtonTax.width, playButtonTax.height);
 
     if (aniSwitchPlayer != (int)currPlayer) {
-      // This frame index is aniSwitchPlayer × 2, since Length is the outer array size of 2, and
-      // not × 6 for the frames.
-      GUI.DrawTexture(playerSwitchRect, texSwitchPlayer[(Globals.chapter == 1 || Globals.chapter == 3 ? 1 : 0)][(int)(aniSwitchPlayer * texSwitchPlayer.Length)]);
+      // The frame index runs over the six frames as aniSwitchPlayer goes from 0 to 1.
+      GUI.DrawTexture(playerSwitchRect, texSwitchPlayer[(Globals.chapter == 1 || Globals.chapter == 3 ? 1 : 0)][(int)(aniSwitchPlayer * texSwitchPlayer[0].Length)]);
 
     } else if (allowSwitch && interactable) {
       if (GUI.Button(playerSwitchRect, new GUIContent(string.Empty, "Player"), playbuttonStyle)) {

@@ -126,7 +126,7 @@ public class GameProfile
 
     // The read order must match SaveGame line for line; any added field needs the same position in
     // both methods, or every later value parses from the wrong line.
-    StreamReader reader = File.OpenText(fileName);
+    using StreamReader reader = File.OpenText(fileName);
 
     //--- Read Profile Informations ---//
     profileName = reader.ReadLine();
@@ -191,8 +191,6 @@ public class GameProfile
     saveMaximuTime = float.Parse(reader.ReadLine());
     saveRemainTime = float.Parse(reader.ReadLine());
     
-    // The reader is not closed if a parse throws, so a malformed file leaves the handle open until
-    // collected.
     reader.Close();
 
     // Set loadProgress.

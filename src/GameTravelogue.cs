@@ -394,7 +394,7 @@ public class GameTravelogue
 				texPlaceDetailLang[i][3] = Resources.Load( "Play/Hud/Travelogue/Place/" + Place.ID_PLACE_IRAK + "_" + (Globals.Language)i ) as Texture;
 				texPlaceDetailLang[i][4] = Resources.Load( "Play/Hud/Travelogue/Place/" + Place.ID_PLACE_BABYLONRUINS ) as Texture;
 				texPlaceDetailLang[i][5] = Resources.Load( "Play/Hud/Travelogue/Place/" + Place.ID_PLACE_SECRETROOM01 ) as Texture;
-				texPlaceDetailLang[i][6] = Resources.Load( "Play/Hud/Travelogue/Place/" + Place.ID_PLACE_LONDON + "_" + (Globals.Language)i ) as Texture;
+				texPlaceDetailLang[i][6] = Resources.Load( "Play/Hud/Travelogue/Place/" + Place.ID_PLACE_PARIS + "_" + (Globals.Language)i ) as Texture;
 				texPlaceDetailLang[i][7] = Resources.Load( "Play/Hud/Travelogue/Place/" + Place.ID_PLACE_LOUVRE ) as Texture;
 				texPlaceDetailLang[i][8] = Resources.Load( "Play/Hud/Travelogue/Place/" + Place.ID_PLACE_ELYSEE ) as Texture;
 				texPlaceDetailLang[i][9] = Resources.Load( "Play/Hud/Travelogue/Place/" + Place.ID_PLACE_JERUSALEM ) as Texture;

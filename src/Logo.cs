@@ -15,8 +15,7 @@ public class Logo : MonoBehaviour {
     private static float MAX_IDLE = 1;
 
 	void Start () {
-        // Always shows the French set; logoEN is never read.
-        logo = logoFR;
+        logo = (Globals.language == Globals.Language.EN) ? logoEN : logoFR;
         index = 0;
         dur = 0;
         TouchManager.SetCanvasSize(Globals.GAME_WIDTH, Globals.GAME_HEIGHT);

@@ -699,8 +699,9 @@ public class Menu : MonoBehaviour {
 				// it, and each click sets its own mode.
 				isFullScr = GUI.Toggle( new Rect( 281, 560+offVideo, 220,45 ), isFullScr, lblFull, subSkin.toggle );
 				if( !isFullScr && initFull ) isFullScr = initFull;
+				bool fullChk = isFullScr;
 				isFullScr = !GUI.Toggle( new Rect( 541, 560+offVideo, 220,45 ), !isFullScr, lblWindow, subSkin.toggle );
-				if( isFullScr && !initFull ) isFullScr = !initFull;
+				if( isFullScr && !fullChk ) isFullScr = fullChk;
 				if( isFullScr != initFull ) Sound.StartSFX( "interface_validation" );
 			} else {
 				GUI.Toggle( new Rect( 281, 560+offVideo, 220,45 ), isFullScr, lblFull, subSkin.toggle );

@@ -215,7 +215,7 @@ public class PauseGame : MonoBehaviour
 					}
 					Sound.StartBGM("B&M_interfaces");
 					Debug.Log("pause");
-				} else if( pauseAlpha == 1.0f ) {
+				} else if( pauseAlpha == 1.0f && tryExitAlpha == 0.0f ) {
 					pauseSign = -1;
 					Time.timeScale = 0.0f;
 					Sound.StopBGM("B&M_interfaces", false);
@@ -305,9 +305,10 @@ public class PauseGame : MonoBehaviour
 				if( !isFullScr && fullScrChk ) {
 					isFullScr = fullScrChk;
 				}
+				bool winScrChk = !isFullScr;
 				isFullScr = !GUI.Toggle(new Rect(541f, 472f, 220f, 45f), !isFullScr, winScr, subSkin.toggle);
-				if( isFullScr && !fullScrChk ) {
-					isFullScr = !fullScrChk;
+				if( isFullScr && winScrChk ) {
+					isFullScr = !winScrChk;
 				}
 				if( isFullScr != fullScrChk ) {
 					Sound.StartSFX("interface_validation", false);

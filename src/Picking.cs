@@ -200,8 +200,8 @@ public class Picking : MonoBehaviour
 		}
 		
 		
-		// Stop BGM
-		lastBGM = Sound.GetCurrentBGM();
+		// Stop BGM; during a round the music from before it is already kept.
+		if (lastBGM == null) lastBGM = Sound.GetCurrentBGM();
 		foreach (string bgm in lastBGM) {
 			Sound.StopBGM(bgm,true);
 		}

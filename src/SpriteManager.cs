@@ -219,6 +219,7 @@ public class SpriteManager : MonoBehaviour
 	
 	public void Destroy(Sprite sprite)
 	{
+		Destroy(sprite.GetComponent<MeshFilter>().mesh);
 		Destroy(sprite.gameObject);
 	}
 }

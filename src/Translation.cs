@@ -180,9 +180,8 @@ public class Translation : MonoBehaviour {
 	public void Show() {
 		Reset();
 		
-		// Time limits are keyed as chapter * 100 + puzzle, so chapter 6 puzzle 3 is 603. MAX_TIME
-		// is static and is never set back to 120, so any puzzle without a case keeps the last
-		// limit that was set.
+		// Time limits are keyed as chapter * 100 + puzzle, so chapter 6 puzzle 3 is 603. A puzzle
+		// without a case gets the default 120.
 		switch (Globals.chapter * 100 + puzzleID) {
 			case 1 * 100 + 1:
 				MAX_TIME = 90;
@@ -201,6 +200,9 @@ public class Translation : MonoBehaviour {
 				break;
 			case 6 * 100 + 5:
 				MAX_TIME = 30;
+				break;
+			default:
+				MAX_TIME = 120;
 				break;
 		}
 
@@ -534,7 +536,7 @@ public class Translation : MonoBehaviour {
 						Sound.StartSFX("interface_validation");
 					}
 					if (GUI.Button(new Rect(562, 422, 159, 77), new GUIContent(NO, "No"), subSkin.GetStyle("Stone3")) && isActive && visible && confirmAlpha == 1) {
-						isActive = false;
+						confirmQuit = true;
 						Sound.StartSFX("interface_validation");
 					}
 				} else {

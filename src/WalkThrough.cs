@@ -112,7 +112,7 @@ public abstract class WalkThrough : MonoBehaviour
                 Globals.profile.saveStep = step;
                 Globals.profile.saveProperty = GetSaveString();
                 Globals.profile.saveMaximuTime = MAXI_TIME;
-                Globals.profile.saveRemainTime = remainTime;
+                Globals.profile.saveRemainTime = timerShow ? remainTime : -1;
 
                 Globals.profile.SaveGame();
                 Debug.Log("save...");

@@ -164,9 +164,9 @@ public class WalkThrough_3_1 : WalkThrough {
 				}
 				else
 				{
-					// Only Blake can use the gatekeeper area at this step; Mortimer's click is
+					// Only Mortimer can use the gatekeeper area at this step; Blake's click is
 					// ignored until keeperPass is set.
-					if(Globals.player == Actor.Main.FrancisBlake)
+					if(Globals.player == Actor.Main.PhilipMortimer)
 						room.EnableArea("GateKeeper");
 					else
 						room.DisableArea("GateKeeper");

@@ -84,7 +84,7 @@ public class WalkThrough_3_2 : WalkThrough
 		if(lastPlayer != Globals.player)
 		{
 			lastPlayer = Globals.player;
-			if(lastPlayer == Actor.Main.PhilipMortimer)
+			if(lastPlayer == Actor.Main.FrancisBlake)
 			{
 				inventory.SwitchItem(itemMortimer, itemBlake);
 			}
@@ -176,9 +176,9 @@ public class WalkThrough_3_2 : WalkThrough
 			}
 			else
 			{
-				// Only Blake can talk to the guards through hotspots; for Mortimer they become
-				// interact areas where the mandate can be used.
-				if(Globals.player == Actor.Main.PhilipMortimer)
+				// Only Mortimer can talk to the guards through hotspots; for Blake, who holds the
+				// mandate, they become interact areas where it can be used.
+				if(Globals.player == Actor.Main.FrancisBlake)
 				{
 					room.DisableHotSpot("RepublicGuard");
 					room.DisableHotSpot("ElyseePoliceman");
@@ -226,8 +226,8 @@ public class WalkThrough_3_2 : WalkThrough
 					break;
 				}
 				
-				// The roles reverse from step 2: Mortimer examines the statues as hotspots, while
-				// for Blake they are areas that can be clicked to take one.
+				// As at step 2, Mortimer examines the statues as hotspots, while for Blake they
+				// are areas that can be clicked to take one.
 				if(Globals.player == Actor.Main.PhilipMortimer)
 				{
 					room.DisableArea("Statue01");
@@ -480,7 +480,7 @@ public class WalkThrough_3_2 : WalkThrough
 		talkPolice = save[2]=='0'?false:true;
 		letBeTheft = save[3]=='0'?false:true;
 		
-		if(lastPlayer == Actor.Main.PhilipMortimer)
+		if(lastPlayer == Actor.Main.FrancisBlake)
 		{
 			inventory.SwitchItem(itemMortimer, itemBlake);
 		}

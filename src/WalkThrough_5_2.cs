@@ -426,6 +426,6 @@ public class WalkThrough_5_2 : WalkThrough
         fightStep = save[2] - 48;
         // Replayed Sound
         if (room.Get("MeetingRoom").visible) queueBGM = new string[] { "babylone_ruins_int", "vent_simple" };
-        else queueBGM = new string[] { "babylone_ruins_ext" };
+        else queueBGM = new string[] { "rainsuit" };
     }
 }

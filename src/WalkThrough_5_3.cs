@@ -289,9 +289,9 @@ public class WalkThrough_5_3 : WalkThrough
     }
     protected override bool IsSaveable()
     {
-        // Saving is allowed when no timer is running (remainTime of -1), or at step 3 while the
+        // Saving is allowed when no timer is running (remainTime of -1), or at step 2 while the
         // timer still reads its full 120 seconds. The exact float comparison holds only until time
         // first starts counting down.
-        return remainTime == -1f || (step == 3 && remainTime == 120f);
+        return remainTime == -1f || (step == 2 && remainTime == 120f);
     }
 }

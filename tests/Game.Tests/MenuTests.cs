@@ -81,6 +81,9 @@ public class MenuTests {
 		Play.Click(650, 582);
 		Play.Wait(0.2f);
 		Assert.False(Globals.IsFullScreen());
+		Play.Click(650, 582);
+		Play.Wait(0.2f);
+		Assert.False(Globals.IsFullScreen());
 		Play.Click(500, 333);
 		Play.Wait(1f);
 		Play.Do("drag 400 380 560 380");

@@ -92,6 +92,7 @@ public class MiniGameTests {
 		Play.Wait(1f);
 		Assert.Equal(580f, Play.Drawn("s2").x);
 		Assert.Contains("box:Well done!", Play.Shown());
+		Assert.DoesNotContain(Runner.Playing(), s => s.Contains("crisis"));
 	}
 
 	[Fact]

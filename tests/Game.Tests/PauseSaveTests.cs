@@ -20,13 +20,20 @@ public class PauseSaveTests {
 		Assert.DoesNotContain("box:You see the bodies.", Play.Shown());
 		Play.Do("click 500 437", "wait 1");
 		Assert.Contains("toggle(on):Full screen", Runner.screen.Select(d => d.kind + ":" + d.text));
+		Play.Do("click 650 494", "wait 0.3", "click 650 494", "wait 0.3");
+		Assert.False(Globals.IsFullScreen());
 		Play.Do("key Escape", "wait 1");
 		Assert.Contains("box:Pause", Play.Shown());
 		Play.Do("click 500 496", "wait 1");
 		Assert.Contains("box:Quit to the title menu?", Play.Shown());
-		Play.Do("click 380 460", "wait 2");
+		// Escape closes the question alone, and the pause stays.
+		Play.Do("key Escape", "wait 1");
+		Assert.Contains("box:Pause", Play.Shown());
+		Assert.DoesNotContain("box:Quit to the title menu?", Play.Shown());
+		Play.Do("click 500 496", "wait 1", "click 380 460", "wait 2");
 		Assert.Equal("MenuScene", Runner.sceneName);
 		Assert.Equal(1f, Time.timeScale);
+		Globals.SetFullScreen(true);
 	}
 
 	[Fact]
@@ -45,7 +52,7 @@ public class PauseSaveTests {
 	}
 
 	[Fact]
-	public void ARunningTimerIsSavedAndRestored() {
+	public void ARunningTimerIsSavedAndRestoredAndAStoppedOneIsNot() {
 		Play.NewGame();
 		Globals.nextScene = "PlayScene.room.1-2.rainsuitPub";
 		Runner.LoadScene("LoadScene");
@@ -59,6 +66,15 @@ public class PauseSaveTests {
 		// The save was made as the timer started, so the continued timer starts again from there.
 		Assert.InRange(TimerWidth(), width, 1002);
 		Assert.Contains("BGM B&M_crisis_event (loop) volume 1.00", Runner.Playing());
+
+		// Room 2-5 saves as its doors close, while the stopped timer's bar slides out.
+		Globals.nextScene = "PlayScene.room.2-5.meetingRoom";
+		Runner.LoadScene("LoadScene");
+		Play.Script("room2-5-to-doors");
+		Play.Do(QUIT_TO_MENU);
+		Play.Do(CONTINUE_SLOT_0);
+		Play.Wait(5f);
+		Assert.DoesNotContain(Runner.screen, d => d.text == "timeLife");
 	}
 
 	[Fact]

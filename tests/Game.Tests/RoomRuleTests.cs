@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -51,7 +52,14 @@ public class RoomRuleTests {
 		Play.Do("move 30 760", "wait 0.7", "click 30 730", "wait 0.5");
 		Assert.Equal(Actor.Main.FrancisBlake, Globals.player);
 		inventory.allowSwitch = true;
-		Play.Do("click 30 730", "wait 0.5");
+		Play.Do("click 30 730");
+		System.Collections.Generic.HashSet<string> frames = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 15; i++) {
+			Runner.Frame();
+			frames.UnionWith(Runner.screen.Select(d => d.text));
+		}
+		Assert.Contains("b_manX_ani4", frames);
+		Play.Wait(0.5f);
 		Assert.Equal(Actor.Main.PhilipMortimer, Globals.player);
 	}
 
