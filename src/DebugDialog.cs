@@ -73,8 +73,8 @@ public class DebugDialog : WalkThrough
 		GUI.Box(new Rect(972, 12, 40, 24), step.ToString());
 
 		// Number of buttons in the range, inclusive, e.g. CHAP01_01 to CHAP01_15 gives 15.
-		int a = (int)maxDialog - (int)minDialog + 1;
-		for ( int i = 0; i < a; i++ ) {
+		int count = (int)maxDialog - (int)minDialog + 1;
+		for ( int i = 0; i < count; i++ ) {
 			// Five columns 192 px apart and rows 80 px apart. The 176x64 buttons leave a gap on
 			// each side.
 			if ( GUI.Button(new Rect(40 + (i%5)*48*4,

@@ -76,10 +76,10 @@ public class Lang : MonoBehaviour {
 
         // The current language's button uses the "lang.XX" style and gets the flag image drawn
         // over its left 126 pixels below.
-        GUIStyle on = Globals.language == Globals.Language.EN ? langSkin.GetStyle("lang.XX") : langSkin.GetStyle("lang.EN");
+        GUIStyle en = Globals.language == Globals.Language.EN ? langSkin.GetStyle("lang.XX") : langSkin.GetStyle("lang.EN");
 		GUIStyle fr = Globals.language == Globals.Language.FR ? langSkin.GetStyle("lang.XX") : langSkin.GetStyle("lang.FR");
         GUI.DrawTexture(new Rect(204, 237, 616, 293), bgBoard);
-        if(GUI.Button(new Rect(294, 282, 436, 80), langEN, on) && fadeAlpha == 0) {
+        if(GUI.Button(new Rect(294, 282, 436, 80), langEN, en) && fadeAlpha == 0) {
 			Globals.language = Globals.Language.EN;
             Globals.SaveOption();
             fadeSign = 1;

@@ -151,12 +151,12 @@ public class Translation : MonoBehaviour {
 					}
 				}
 				if (maxY < tex.height + BORDER_SIZE * 2 + LABEL_HEIGHT) maxY = tex.height + BORDER_SIZE * 2 + LABEL_HEIGHT;
-				Block block3 = new Block();
-				block3.tex = tex;
-				block3.rect = new Rect(curX, startY, tex.width + BORDER_SIZE * 2, tex.height + BORDER_SIZE * 2);
-				block3.label = label;
-				quizBlocks.Add(block3);
-				curX += (int)block3.rect.width + paddingX;
+				Block quizBlock = new Block();
+				quizBlock.tex = tex;
+				quizBlock.rect = new Rect(curX, startY, tex.width + BORDER_SIZE * 2, tex.height + BORDER_SIZE * 2);
+				quizBlock.label = label;
+				quizBlocks.Add(quizBlock);
+				curX += (int)quizBlock.rect.width + paddingX;
 			}
 			startY += maxY;
 		}
@@ -411,12 +411,12 @@ public class Translation : MonoBehaviour {
 						// The answer is centred on its slot even though the two sizes can differ.
 						float atX = block.rect.x + block.rect.width / 2 - dragBlock.rect.width / 2;
 						float atY = block.rect.y + block.rect.height / 2 - dragBlock.rect.height / 2;
-						Block block2 = new Block();
-						block2.tex = dragBlock.tex;
-						block2.rect = new Rect(atX, atY, dragBlock.rect.width, dragBlock.rect.height);
-						block2.label = dragBlock.label;
-						block2.parent = block;
-						answBlocks.Add(block2);
+						Block answBlock = new Block();
+						answBlock.tex = dragBlock.tex;
+						answBlock.rect = new Rect(atX, atY, dragBlock.rect.width, dragBlock.rect.height);
+						answBlock.label = dragBlock.label;
+						answBlock.parent = block;
+						answBlocks.Add(answBlock);
 						
 						dragBlock = null;
 						Sound.StartSFX("puzzle_interlocking");

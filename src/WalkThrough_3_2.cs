@@ -345,7 +345,7 @@ public class WalkThrough_3_2 : WalkThrough
 		{
 			// Stays true unless a story action consumed the click; a held item that was not used
 			// is then dropped back.
-			bool flag = true;
+			bool resetPickup = true;
 			
 			switch(step)
 			{
@@ -357,7 +357,7 @@ public class WalkThrough_3_2 : WalkThrough
 					room.DisableArea("ElyseePoliceman");
 					
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP03_19);
-					flag = false;
+					resetPickup = false;
 				}
 				else if(layer.name.Equals("ElyseePoliceman") && inventory.IsPickUp(Item.Ch3_BlakesMandate))
 				{
@@ -366,7 +366,7 @@ public class WalkThrough_3_2 : WalkThrough
 					room.DisableArea("ElyseePoliceman");
 					
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP03_20);
-					flag = false;
+					resetPickup = false;
 				}
 				break;
 			
@@ -385,7 +385,7 @@ public class WalkThrough_3_2 : WalkThrough
 						room.DisableHotSpot("Statue01");
 						room.DisableHotSpot("Statue02");
 						room.DisableHotSpot("Statue03");
-						flag = false;
+						resetPickup = false;
 					}
 				}
 				break;
@@ -400,13 +400,13 @@ public class WalkThrough_3_2 : WalkThrough
 						room.DisableArea("Doors02");
 						room.DisableArea("ElyseePoliceman");
 						DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP03_22);
-						flag = false;
+						resetPickup = false;
 					}
 				}
 				break;
 			}
 			
-			if(flag && inventory.IsPickUp())
+			if(resetPickup && inventory.IsPickUp())
 			{
 				inventory.ReleasePick(true);
 			}

@@ -290,7 +290,7 @@ public class WalkThrough_3_3 : WalkThrough
 		}
 		else
 		{
-			bool flag = true;
+			bool resetPickup = true;
 			
 			switch(step)
 			{
@@ -299,7 +299,7 @@ public class WalkThrough_3_3 : WalkThrough
 				{
 					room.DisableArea("Cameraman");
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP03_34);
-					flag = false;
+					resetPickup = false;
 				}
 				break;
 			
@@ -313,7 +313,7 @@ public class WalkThrough_3_3 : WalkThrough
 					room.Hide("Cameraman", true);
 					room.Show("CameramanDown", true);
 					travelogue.CompleteObjective(3, Objective.ID_OBJECTIVE_CHAP03_10);
-					flag = false;
+					resetPickup = false;
 				}
 				break;
 				
@@ -322,7 +322,7 @@ public class WalkThrough_3_3 : WalkThrough
 				{
 					room.DisableArea("CameramanDown");
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP03_28);
-					flag = false;
+					resetPickup = false;
 				}
 				break;
 				
@@ -331,12 +331,12 @@ public class WalkThrough_3_3 : WalkThrough
 				{
 					room.DisableArea("Minister");
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP03_29);
-					flag = false;
+					resetPickup = false;
 				}
 				break;
 			}
 			
-			if(flag && inventory.IsPickUp())
+			if(resetPickup && inventory.IsPickUp())
 			{
 				inventory.ReleasePick(true);
 			}

@@ -171,7 +171,7 @@ public class WalkThrough_4_1 : WalkThrough
 		}
 		else
 		{
-			bool flag = true;
+			bool resetPickup = true;
 			
 			switch(step)
 			{
@@ -181,7 +181,7 @@ public class WalkThrough_4_1 : WalkThrough
 					room.DisableArea("Priest");
 					room.EnableHotSpot("Priest");
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP04_01);
-					flag = false;
+					resetPickup = false;
 				}
 				break;
 				
@@ -190,12 +190,12 @@ public class WalkThrough_4_1 : WalkThrough
 				{
 					room.DisableArea("OfficeDoor");
 					Sound.StartSFX("woodOpened", false);
-					flag = false;
+					resetPickup = false;
 				}
 				break;
 			}
 			
-			if(flag && inventory.IsPickUp())
+			if(resetPickup && inventory.IsPickUp())
 			{
 				inventory.ReleasePick(true);
 			}

@@ -215,7 +215,7 @@ public class WalkThrough_4_2 : WalkThrough
 
 	public override void Active (RoomLoader.Layer layer)
 	{
-		bool			B;	
+		bool			resetPickup;	
 		
 		
 		if (layer == null)
@@ -232,16 +232,16 @@ public class WalkThrough_4_2 : WalkThrough
 				inventory.ReleasePick();
 			else
 			{
-				SystHotSpot.Type		H;
+				SystHotSpot.Type		type;
 				
-				H = SystHotSpot.Type.NONE;
+				type = SystHotSpot.Type.NONE;
 					
 				if (layer.name.Equals("Garbage_01_01") == true ||
 					layer.name.Equals("Garbage_01_02") == true ||
 					layer.name.Equals("Garbage_01_03") == true ||
 					layer.name.Equals("Garbage_01_04") == true	)
 				{
-					H = SystHotSpot.Type.ID_HOTSPOT_GARBAGE_01;
+					type = SystHotSpot.Type.ID_HOTSPOT_GARBAGE_01;
 				}
 				else if (layer.name.Equals("Garbage_02_01") == true ||
 					layer.name.Equals("Garbage_02_02") == true ||
@@ -250,23 +250,23 @@ public class WalkThrough_4_2 : WalkThrough
 					layer.name.Equals("Garbage_02_05") == true ||
 					layer.name.Equals("Garbage_02_06") == true	)
 				{
-					H = SystHotSpot.Type.ID_HOTSPOT_GARBAGE_02;
+					type = SystHotSpot.Type.ID_HOTSPOT_GARBAGE_02;
 				}
 				else if (layer.name.Equals("OldLighter") == true)
 				{
-					H = SystHotSpot.Type.ID_HOTSPOT_OLDLIGHTER;
+					type = SystHotSpot.Type.ID_HOTSPOT_OLDLIGHTER;
 				}
 				else if (layer.name.Equals("ExitDoor") == true)
 				{
-					H = SystHotSpot.Type.ID_HOTSPOT_EXITDOOR;
+					type = SystHotSpot.Type.ID_HOTSPOT_EXITDOOR;
 				}
 				
-				SystHotSpot.Show(H, layer.rect);
+				SystHotSpot.Show(type, layer.rect);
 			}
 		}
 		else
 		{
-			B = true;
+			resetPickup = true;
 			switch (step)
 			{
 			// Start
@@ -284,28 +284,28 @@ public class WalkThrough_4_2 : WalkThrough
 					room.Show("ObservatoryKey", true);
 					room.EnableArea("ObservatoryKey");
 					
-					B = false;
+					resetPickup = false;
 				}
 				else if (layer.name.Equals("ObservatoryKey") == true &&
 					inventory.IsNotPick())
 				{
 					room.Hide("ObservatoryKey", false);
 					inventory.AddItem(Item.Ch4_ObservatoryKey, false);
-					B = false;
+					resetPickup = false;
 				}
 				else if (layer.name.Equals("LetterOpener") == true &&
 					inventory.IsNotPick())
 				{
 					room.Hide("LetterOpener", false);
 					inventory.AddItem(Item.Ch4_LetterOpener, false);
-					B = false;
+					resetPickup = false;
 				}
 				else if (layer.name.Equals("OilBottle") == true &&
 					inventory.IsNotPick())
 				{
 					room.Hide("OilBottle", false);
 					inventory.AddItem(Item.Ch4_OilBottle, false);
-					B = false;
+					resetPickup = false;
 				}
 				else if (layer.name.Equals("OldLighter") == true &&
 					inventory.IsNotPick())
@@ -315,7 +315,7 @@ public class WalkThrough_4_2 : WalkThrough
 					itemBlake = inventory.GetItem(inventory.CountItem()-1);
 					inventory.RemoveItem(Item.Blank);
 					inventory.AddItem(Item.Ch4_OldLighter, false);
-					B = false;
+					resetPickup = false;
 				}
 				break;	
 			// Find the way out and unlock door
@@ -326,12 +326,12 @@ public class WalkThrough_4_2 : WalkThrough
 					room.DisableArea("ExitDoor");
 					travelogue.CompleteObjective(4, Objective.ID_OBJECTIVE_CHAP04_01);
 					Sound.StartSFX("woodOpened");
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			}
 			
-			if (B == true && inventory.IsPickUp() == true)
+			if (resetPickup == true && inventory.IsPickUp() == true)
 				inventory.ReleasePick();
 				
 			// Hide hot spot system info
@@ -351,15 +351,15 @@ public class WalkThrough_4_2 : WalkThrough
 	
 	protected override string GetSaveString()
 	{
-		string		A;
+		string		save;
 		
-		A = string.Empty;
+		save = string.Empty;
 		
-		A += (itemBlake == null) ? "0" : "1";
-		A += (itemMortimer == null) ? "0" : "1";
-		A += (int)lastPlayer;
+		save += (itemBlake == null) ? "0" : "1";
+		save += (itemMortimer == null) ? "0" : "1";
+		save += (int)lastPlayer;
 		
-		return A;
+		return save;
 	}
 	
 	protected override void SetSaveString (string save)

@@ -397,7 +397,7 @@ public class WalkThrough_4_3 : WalkThrough
 
 	public override void Active (RoomLoader.Layer layer)
 	{
-		bool			B;	
+		bool			resetPickup;	
 		
 		
 		if (layer == null)
@@ -414,29 +414,29 @@ public class WalkThrough_4_3 : WalkThrough
 				inventory.ReleasePick();
 			else
 			{
-				SystHotSpot.Type		H;
+				SystHotSpot.Type		type;
 				
-				H = SystHotSpot.Type.NONE;
+				type = SystHotSpot.Type.NONE;
 					
 				if (layer.name.Equals("ObservatoryDoor") == true)
 				{
-					H = SystHotSpot.Type.ID_HOTSPOT_OBSERVATORYDOOR;
+					type = SystHotSpot.Type.ID_HOTSPOT_OBSERVATORYDOOR;
 				}
 				else if (layer.name.Equals("Grid") == true)
 				{
-					H = SystHotSpot.Type.ID_HOTSPOT_GRID;
+					type = SystHotSpot.Type.ID_HOTSPOT_GRID;
 				}
 				else if (layer.name.Equals("Priest") == true)
 				{
-					H = SystHotSpot.Type.ID_CHITCHAT_PRIEST;
+					type = SystHotSpot.Type.ID_CHITCHAT_PRIEST;
 				}				
 				
-				SystHotSpot.Show(H, layer.rect);
+				SystHotSpot.Show(type, layer.rect);
 			}
 		}
 		else
 		{
-			B = true;
+			resetPickup = true;
 			switch (step)
 			{
 			// Start
@@ -449,7 +449,7 @@ public class WalkThrough_4_3 : WalkThrough
 					room.EnableHotSpot("ObservatoryDoor");
 					Sound.StartSFX("unlock");
 					Delay(0.5f);
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			// Solve puzzle, get Pazuzu's diary	
@@ -461,7 +461,7 @@ public class WalkThrough_4_3 : WalkThrough
 					room.Show("OpenedCrate", false);
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP04_06);
 					puzzleStep = 1;
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			case 3		:
@@ -471,7 +471,7 @@ public class WalkThrough_4_3 : WalkThrough
 					inventory.IsPickUp(Item.Ch4_OilBottle) == true)
 				{
 					inventory.RemoveItem(Item.Ch4_OilBottle);
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			case 5		:
@@ -484,7 +484,7 @@ public class WalkThrough_4_3 : WalkThrough
 					itemMortimer = null;
 					itemBlake = null;
 					room.Hide("ObservatoryDoor", true);
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			case 7		:
@@ -496,7 +496,7 @@ public class WalkThrough_4_3 : WalkThrough
 				{
 					room.DisableArea("PazuzuBrother");
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP04_11);
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			// show him the drawing
@@ -506,7 +506,7 @@ public class WalkThrough_4_3 : WalkThrough
 				{
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP04_12);
 					travelogue.CompleteObjective(4, Objective.ID_OBJECTIVE_CHAP04_03);
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			// Get the arrowhead
@@ -518,7 +518,7 @@ public class WalkThrough_4_3 : WalkThrough
 					room.DisableArea("Grid");
 					room.EnableHotSpot("Grid");
 					DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP04_13);
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			case 11		:
@@ -527,7 +527,7 @@ public class WalkThrough_4_3 : WalkThrough
 				{
 					room.Hide("ArrowHead", false);
 					inventory.AddItem(Item.Ch4_Arrowhead, false);
-					B = false;
+					resetPickup = false;
 				}
 				break;
 			case 12		:
@@ -537,12 +537,12 @@ public class WalkThrough_4_3 : WalkThrough
 					inventory.RemoveItem(Item.Ch4_Arrowhead);
 					room.Hide("Grid", true);
 					room.Show("FatherHenri", true);
-					B = false;
+					resetPickup = false;
 				}
 				break;				
 			}
 			
-			if (B == true && inventory.IsPickUp() == true)
+			if (resetPickup == true && inventory.IsPickUp() == true)
 				inventory.ReleasePick();
 				
 			// Hide hot spot system info
@@ -562,23 +562,23 @@ public class WalkThrough_4_3 : WalkThrough
 	
 	protected override string GetSaveString()
 	{
-		string		A;
+		string		save;
 		
-		A = string.Empty;
+		save = string.Empty;
 		
-		A += (itemBlake != null) ? '1' : '0';
-		A += (puzzle.success == true) ? '1' : '0';
-		A += (picking.success == true) ? '1' : '0';
-		A += (int)lastPlayer;
-		A += (firstPuzzle == true) ? '1' : '0';
-		A += (firstPicking == true) ? '1' : '0';
-		A += (int)openLetter;
-		A += (int)puzzleStep;
-		A += (int)towerOnFire;
-		A += (int)pazuzuTalk;
-		A += (int)fatherHenri;		
+		save += (itemBlake != null) ? '1' : '0';
+		save += (puzzle.success == true) ? '1' : '0';
+		save += (picking.success == true) ? '1' : '0';
+		save += (int)lastPlayer;
+		save += (firstPuzzle == true) ? '1' : '0';
+		save += (firstPicking == true) ? '1' : '0';
+		save += (int)openLetter;
+		save += (int)puzzleStep;
+		save += (int)towerOnFire;
+		save += (int)pazuzuTalk;
+		save += (int)fatherHenri;		
 		
-		return A;
+		return save;
 	}
 	
 	protected override void SetSaveString (string save)
