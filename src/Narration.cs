@@ -275,7 +275,7 @@ public class Narration : MonoBehaviour {
 		TextReader tr = new TextReader ("Text/narra_" + Globals.language, "\t", true);
 		namStr = new string[(int) Text.Max];
 		for (int i = 0; i < (int) Text.Max; i ++) {
-			namStr[i] = tr.Get((string) "" + (Text) i);
+			namStr[i] = tr.Get("" + (Text) i);
 		}
 		wordChapter = tr.Get("CHAPTER");
 		lang = Globals.language;

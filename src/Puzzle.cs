@@ -553,13 +553,13 @@ public class Puzzle : MonoBehaviour
 						
 						// Because off is subtracted, the drawn rectangle, not pos, lands inside
 						// the margins.
-						node.pos.x = (int) UnityEngine.Random.Range ( left, right );
-						node.pos.y = (int) UnityEngine.Random.Range ( top, bottom );
+						node.pos.x = UnityEngine.Random.Range ( left, right );
+						node.pos.y = UnityEngine.Random.Range ( top, bottom );
 
 						left = (int) (node.pos.x + node.off.x);
 						top = (int) (node.pos.y + node.off.y);
-						right = (int) node.tex[0].width + left;
-						bottom = (int) node.tex[0].height + top;
+						right = node.tex[0].width + left;
+						bottom = node.tex[0].height + top;
 						bool safe = true;
 						for ( int j = 0 ; j < i ; j++ )
 						{
@@ -694,8 +694,8 @@ public class Puzzle : MonoBehaviour
 						
 						foreach ( PuzzNode node in list )
 						{
-							node.pos.x += (float) deltaPos.x;
-							node.pos.y += (float) deltaPos.y;
+							node.pos.x += deltaPos.x;
+							node.pos.y += deltaPos.y;
 						}
 						lastPos = pos;
 					}

@@ -382,7 +382,7 @@ public class WalkThrough_1_2 : WalkThrough
 	{
 		string str = string.Empty;
 		str += minionComing ? "1" : "0";
-		str += (int)NegociateDeduct.result == 0 ? "0" : NegociateDeduct.result == NegociateDeduct.Text.ID_VICTORY ? "1" : "2";
+		str += NegociateDeduct.result == NegociateDeduct.Text.NONE ? "0" : NegociateDeduct.result == NegociateDeduct.Text.ID_VICTORY ? "1" : "2";
 		return str;
 	}
 	

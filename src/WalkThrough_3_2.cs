@@ -475,8 +475,8 @@ public class WalkThrough_3_2 : WalkThrough
 		}
 		
 		// Reads fixed positions 0 to 3; a save string shorter than four characters throws.
-		lastPlayer = (Actor.Main)((int)(save[0]-'0'));
-		firstEnter = (int)(save[1]-'0');
+		lastPlayer = (Actor.Main)(save[0]-'0');
+		firstEnter = save[1]-'0';
 		talkPolice = save[2]=='0'?false:true;
 		letBeTheft = save[3]=='0'?false:true;
 		

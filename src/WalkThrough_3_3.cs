@@ -210,7 +210,7 @@ public class WalkThrough_3_3 : WalkThrough
 			{
 				// negoStep moves on in the same frame the negotiation opens, so it is shown only
 				// once.
-				NegociateDeduct.Show(NegociateDeduct.Text.ID_C03_D03_S01, Actor.Secondary.Max, Globals.player, (Texture)null, NegociateDeduct.Text.NONE);
+				NegociateDeduct.Show(NegociateDeduct.Text.ID_C03_D03_S01, Actor.Secondary.Max, Globals.player, null, NegociateDeduct.Text.NONE);
 				negoStep++;
 			}
 			else if(negoStep == 1)
@@ -398,8 +398,8 @@ public class WalkThrough_3_3 : WalkThrough
 		}
 		
 		// Position 1 holds negoStep as a single digit, 0 to 3.
-		lastPlayer = (Actor.Main)((int)(save[0]-'0'));
-		negoStep = (int)(save[1]-'0');
+		lastPlayer = (Actor.Main)(save[0]-'0');
+		negoStep = save[1]-'0';
 		
 		if(lastPlayer == Actor.Main.PhilipMortimer)
 		{

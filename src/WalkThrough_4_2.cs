@@ -12,10 +12,7 @@ public class WalkThrough_4_2 : WalkThrough
 	
 	private void Start ()
 	{
-		bool			A;
-		
-		A = Globals.profile.loadProgress;
-		if (A == true)
+		if (Globals.profile.loadProgress == true)
 		{
 			Globals.profile.loadProgress = false;
 			if (Globals.profile.roomProperty.Length > 0)

@@ -22,10 +22,7 @@ public class WalkThrough_4_3 : WalkThrough
 	
 	private void Start ()
 	{
-		bool			A;
-		
-		A = Globals.profile.loadProgress;
-		if (A == true)
+		if (Globals.profile.loadProgress == true)
 		{
 			Globals.profile.loadProgress = false;
 			if (Globals.profile.roomProperty.Length > 0)
@@ -572,11 +569,11 @@ public class WalkThrough_4_3 : WalkThrough
 		save += (int)lastPlayer;
 		save += (firstPuzzle == true) ? '1' : '0';
 		save += (firstPicking == true) ? '1' : '0';
-		save += (int)openLetter;
-		save += (int)puzzleStep;
-		save += (int)towerOnFire;
-		save += (int)pazuzuTalk;
-		save += (int)fatherHenri;		
+		save += openLetter;
+		save += puzzleStep;
+		save += towerOnFire;
+		save += pazuzuTalk;
+		save += fatherHenri;		
 		
 		return save;
 	}
