@@ -11,7 +11,7 @@ public class DebugNarra : WalkThrough
 	{
 		// Six chapters, one jagged row each. The row lengths differ, so the loops read each length
 		// instead of assuming one.
-		narra = new Narration.Text[6][];
+		narra = new Narration.Text[Globals.CHAPTER_COUNT][];
 		
 		narra[0] = new Narration.Text[] {
 			Narration.Text.ID_CHAP1_INTRO,

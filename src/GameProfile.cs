@@ -157,9 +157,7 @@ public class GameProfile
       gameTravelogue.AddInformation((Information)int.Parse(reader.ReadLine()));
     }
 
-    // Five maps are assumed here and in SaveGame; changing the Map count means changing both
-    // loops.
-    for (int map = 0; map < 5; ++map) {
+    for (int map = 0; map < (int)Map.Max; ++map) {
       int objSize = int.Parse(reader.ReadLine());
       for (int i = 0; i < objSize; ++i) {
         ObjectSymbol objectSymbol = (ObjectSymbol)int.Parse(reader.ReadLine());
@@ -172,7 +170,7 @@ public class GameProfile
       gameTravelogue.AddCharacter((Character)int.Parse(reader.ReadLine()));
     }
 
-    for (int map = 0; map < 5; ++map) {
+    for (int map = 0; map < (int)Map.Max; ++map) {
       int plcSize = int.Parse(reader.ReadLine());
       for (int i = 0; i < plcSize; ++i) {
         gameTravelogue.AddPlace((Map)map, (Place)int.Parse(reader.ReadLine()));
@@ -243,7 +241,7 @@ public class GameProfile
       writer.WriteLine(((int)gameTravelogue.GetInformation(i).type).ToString());
     }
     
-    for (int map = 0; map < 5; ++map) {
+    for (int map = 0; map < (int)Map.Max; ++map) {
       writer.WriteLine(gameTravelogue.CountObjectSymbol((Map)map));
       for (int i = 0; i < gameTravelogue.CountObjectSymbol((Map)map); ++i) {
         writer.WriteLine(((int)gameTravelogue.GetObjectSymbol((Map)map, i).type).ToString());
@@ -255,7 +253,7 @@ public class GameProfile
       writer.WriteLine(((int)gameTravelogue.GetCharacter(i).type).ToString());
     }
 
-    for (int map = 0; map < 5; ++map) {
+    for (int map = 0; map < (int)Map.Max; ++map) {
       writer.WriteLine(gameTravelogue.CountPlace((Map)map));
       for (int i = 0; i < gameTravelogue.CountPlace((Map)map); ++i) {
         writer.WriteLine(((int)gameTravelogue.GetPlace((Map)map, i).type).ToString());

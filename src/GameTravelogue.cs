@@ -19,11 +19,10 @@ public class GameTravelogue
 		// n-1.
 		objectives = new List<GameObjective>[Globals.CHAPTER_COUNT];
 		informations = new List<GameInformation>();
-		// Object/symbol and place lists are per map and indexed by (int)Map, so there are five map
-		// slots.
-		objectsSymbols = new List<GameObjectSymbol>[5];
+		// Object/symbol and place lists are per map and indexed by (int)Map.
+		objectsSymbols = new List<GameObjectSymbol>[(int)Map.Max];
 		characters = new List<GameCharacter>();
-		places = new List<GamePlace>[5];
+		places = new List<GamePlace>[(int)Map.Max];
 
 		for ( int i = 0; i < objectives.Length; i++ )
 			objectives[i] = new List<GameObjective>();
@@ -410,9 +409,9 @@ public class GameTravelogue
 			// The map reader is used only to fill namStr. It is replaced by the journal text
 			// reader below, so namStr keeps the map names from the first load's language.
 			reader = new TextReader("Text/map_" + Globals.language, "\t", true);
-			namStr = new string[5];
+			namStr = new string[(int)Map.Max];
 			// namStr is indexed by (int)Map, and only Map values 0 to 4 are read.
-			for ( int i = 0; i < 5; i++ )
+			for ( int i = 0; i < (int)Map.Max; i++ )
 				namStr[i] = reader.Get("" + (Map)i);
 		}
 		book_Big = (Globals.language == Globals.Language.EN) ? book_BigEN : book_BigFR;
@@ -1317,7 +1316,7 @@ public class GameTravelogue
 
 			GUI.Box( new Rect(172, 80, 280, 100), title , trvlSkin.GetStyle("title") );
 
-			for ( int i = 0; i < 5; i++ )
+			for ( int i = 0; i < (int)Map.Max; i++ )
 			{
 				if ( objectsSymbols[i].Count == 0 )
 					continue;

@@ -381,7 +381,7 @@ public class Menu : MonoBehaviour {
 			string lblEmpty = reader.Get("EMPTY_SLOT");
 			OnAlphaColor(State.NewGame);
 
-			for( int i = 0; i < 5; i++ )
+			for( int i = 0; i < Globals.N_SAVE_SLOT; i++ )
 			{
 				GameProfile profile = Globals.GetGame( i );
 				if( profile == null ) {
@@ -590,7 +590,7 @@ public class Menu : MonoBehaviour {
 			string lblEmpty = reader.Get("EMPTY_SLOT");
 			OnAlphaColor(State.Continue);
 			
-			for( int i = 0; i < 5; i++ )
+			for( int i = 0; i < Globals.N_SAVE_SLOT; i++ )
 			{
 				GameProfile profile = Globals.GetGame( i );
 				if( profile == null ) {

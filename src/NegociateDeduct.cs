@@ -428,10 +428,10 @@ public class NegociateDeduct : MonoBehaviour {
             GUI.depth = Globals.LAYER_DIALOG;
             GUI.color = new Color(1f, 1f, 1f, fadeAlpha);
 
-	    // lID values at or above these limits (6 for main, 34 for secondary) draw no left portrait
+	    // lID values at or above Max (of Actor.Main or Actor.Secondary) draw no left portrait
 	    // or tail, only the right speaker and the frame.
-	    if ((lMain && lID < 6) ||
-		(!lMain && lID < 34))
+	    if ((lMain && lID < (int)Actor.Main.Max) ||
+		(!lMain && lID < (int)Actor.Secondary.Max))
 	    {
 		if (lMain)
 		{

@@ -500,7 +500,7 @@ public class Picking : MonoBehaviour
 		GUI.DrawTexture(new Rect(11,10,1002,17),timeBG);
 		// The bar width scales with the time left, e.g. 60 of 120 seconds draws 501 pixels.
 		GUI.DrawTexture(new Rect(11,10,1002*remainTime/MAX_TIME,17),timeLife);
-		GUI.DrawTexture(new Rect(0,0,1024,46),timeBorder);
+		GUI.DrawTexture(new Rect(0,0,Globals.GAME_WIDTH,46),timeBorder);
 		
 		foreach(Block block in blocks) {
 			Rect rect = block.rect;

@@ -910,7 +910,7 @@ public class Puzzle : MonoBehaviour
 		// The width of the bar is in proportion to the time left. For example, with 60 of 120
 		// seconds left it is 501 px wide.
 		GUI.DrawTexture ( new Rect ( 11, 10, 1002 * remainTime / MAX_TIME, 17 ), timeLife );
-		GUI.DrawTexture ( new Rect ( 0, 0, 1024, 46 ), timeBorder );
+		GUI.DrawTexture ( new Rect ( 0, 0, Globals.GAME_WIDTH, 46 ), timeBorder );
 		
 		// popup board
 		if ( popup > 0 )

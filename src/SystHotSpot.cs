@@ -225,8 +225,8 @@ public class SystHotSpot : MonoBehaviour {
 		// order and the text file keys must agree.
 		for (int i=(int)Type.NONE+1; i<(int)Type.ID_SYSTEM_NOTHING+1;++i) namStr[i] = r.Get(""+(Type)i);
 		lang = Globals.language;
-		nickName = new string[6];
-		for (int i=0; i<6;++i) nickName[i] = r.Get(""+(Actor.Main)i);
+		nickName = new string[(int)Actor.Main.Max];
+		for (int i=0; i<(int)Actor.Main.Max;++i) nickName[i] = r.Get(""+(Actor.Main)i);
 	}
 	void OnDestroy() {
 		hotSpotList = null;

@@ -350,7 +350,7 @@ public class Translation : MonoBehaviour {
 		GUI.DrawTexture(new Rect(11, 10, 1002, 17), timeBG);
 		// The timer bar width scales with the time left: 60 s of 120 gives 501 pixels.
 		GUI.DrawTexture(new Rect(11, 10, 1002 * remainTime / MAX_TIME, 17), timeLife);
-		GUI.DrawTexture(new Rect(0, 0, 1024, 46), timeBorder);
+		GUI.DrawTexture(new Rect(0, 0, Globals.GAME_WIDTH, 46), timeBorder);
 		
 		Matrix4x4 oldMatrix = GUI.matrix;
 		

@@ -289,7 +289,7 @@ public abstract class WalkThrough : MonoBehaviour
             rTime.width *= (remainTime / MAXI_TIME);
             GUI.DrawTexture(rTime, timeLife);
 
-            rTime = new Rect(0, 0 + p, 1024, 46);
+            rTime = new Rect(0, 0 + p, Globals.GAME_WIDTH, 46);
             GUI.DrawTexture(rTime, timeBorder);
         }
 
