@@ -28,7 +28,7 @@ public class GameProfile
   public string roomProperty;
   public int saveStep;
   public string saveProperty;
-  public float saveMaximuTime;
+  public float saveMaximumTime;
   public float saveRemainTime;
 
   #endregion
@@ -186,7 +186,7 @@ public class GameProfile
     roomProperty = reader.ReadLine();
     saveStep = int.Parse(reader.ReadLine());
     saveProperty = reader.ReadLine();
-    saveMaximuTime = float.Parse(reader.ReadLine());
+    saveMaximumTime = float.Parse(reader.ReadLine());
     saveRemainTime = float.Parse(reader.ReadLine());
     
     reader.Close();
@@ -269,7 +269,7 @@ public class GameProfile
     writer.WriteLine(saveProperty);
     // Floats are written with the current culture; reading uses the same culture, so saves may not
     // move between locales with a different decimal separator.
-    writer.WriteLine(saveMaximuTime);
+    writer.WriteLine(saveMaximumTime);
     writer.WriteLine(saveRemainTime);
 
     writer.Close();

@@ -43,7 +43,7 @@ public class RoomLoader : MonoBehaviour
     private class FadingLayer
     {
         public Layer layer;
-        public bool ining;
+        public bool fadingIn;
         public float alpha;
     };
 
@@ -97,7 +97,7 @@ public class RoomLoader : MonoBehaviour
                 {
                     FadingLayer fLayer = new FadingLayer();
                     fLayer.layer = layer;
-                    fLayer.ining = true;
+                    fLayer.fadingIn = true;
                     fLayer.alpha = 0.0f;
                     fadeLayers.Add(fLayer);
                 }
@@ -123,7 +123,7 @@ public class RoomLoader : MonoBehaviour
                 {
                     FadingLayer fLayer = new FadingLayer();
                     fLayer.layer = layer;
-                    fLayer.ining = false;
+                    fLayer.fadingIn = false;
                     fLayer.alpha = 1.0f;
                     fadeLayers.Add(fLayer);
                 }
@@ -287,7 +287,7 @@ public class RoomLoader : MonoBehaviour
         for (int n=fadeLayers.Count-1; n>=0; n--)
         {
             FadingLayer fLayer = fadeLayers[n];
-            if (fLayer.ining)
+            if (fLayer.fadingIn)
             {
                 fLayer.alpha += Time.deltaTime * 3;
                 if (fLayer.alpha >= 1)

@@ -111,7 +111,7 @@ public abstract class WalkThrough : MonoBehaviour
                 Globals.profile.roomProperty = room.GetSaveString();
                 Globals.profile.saveStep = step;
                 Globals.profile.saveProperty = GetSaveString();
-                Globals.profile.saveMaximuTime = MAXI_TIME;
+                Globals.profile.saveMaximumTime = MAXI_TIME;
                 Globals.profile.saveRemainTime = timerShow ? remainTime : -1;
 
                 Globals.profile.SaveGame();
@@ -504,7 +504,7 @@ public abstract class WalkThrough : MonoBehaviour
 
         if (Globals.profile.saveRemainTime >= 0)
         {
-            SAVE_MAXI_TIME = Globals.profile.saveMaximuTime;
+            SAVE_MAXI_TIME = Globals.profile.saveMaximumTime;
             saveRemainTime = Globals.profile.saveRemainTime;
         }
     }

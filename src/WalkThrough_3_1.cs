@@ -15,7 +15,7 @@ public class WalkThrough_3_1 : WalkThrough {
 	private int firstNarra;
 	private int morganaLeave;
 	private int negoStep;
-	private bool hitPolice1T = false;
+	private bool hitPoliceCar = false;
 	
 	// Use this for initialization
 	private void Start () {
@@ -352,7 +352,7 @@ public class WalkThrough_3_1 : WalkThrough {
 				}
 				break;
 			case 13: //Apres avoir tapperr avec le truncheon le polcier
-				if(hitPolice1T)
+				if(hitPoliceCar)
 				{
 					room.Show("BrokenWindow02");
 					Sound.StartSFX("brokenGlass");
@@ -681,7 +681,7 @@ public class WalkThrough_3_1 : WalkThrough {
 					if(layer.name.Equals("Police1000kg") && inventory.IsPickUp(Item.Ch3_Truncheon))
 					{
 						DialogTuto.Show(DialogTuto.Text.ID_DIALOG_CHAP03_14);
-						hitPolice1T = true;
+						hitPoliceCar = true;
 						resetPickup = false;
 					}
 					break;
@@ -787,7 +787,7 @@ public class WalkThrough_3_1 : WalkThrough {
 		save += firstNarra; //7
 		save += morganaLeave; //8
 		save += negoStep; //9
-		save += hitPolice1T ? "1" : "0"; //10
+		save += hitPoliceCar ? "1" : "0"; //10
 		
 		
 		return save;
@@ -836,7 +836,7 @@ public class WalkThrough_3_1 : WalkThrough {
 		firstNarra = save[7] - '0';
 		morganaLeave = save[8] - '0';
 		negoStep = save[9] - '0';
-		hitPolice1T = save[10] != '0';
+		hitPoliceCar = save[10] != '0';
 		
 		// Puts the active hero's personal item back in its slot after loading, the same way
 		// UpdateStep does when the player changes.

@@ -117,7 +117,7 @@ public class PauseSaveTests {
 		profile.roomProperty = "0|100Bg";
 		profile.saveStep = 7;
 		profile.saveProperty = "1010";
-		profile.saveMaximuTime = 90f;
+		profile.saveMaximumTime = 90f;
 		profile.saveRemainTime = 42.5f;
 		string file = System.IO.Path.Combine(Runner.dataPath, "savDat4.bin");
 		profile.SaveGame(file);
@@ -142,7 +142,7 @@ public class PauseSaveTests {
 		Assert.Equal("0|100Bg", loaded.roomProperty);
 		Assert.Equal(7, loaded.saveStep);
 		Assert.Equal("1010", loaded.saveProperty);
-		Assert.Equal(90f, loaded.saveMaximuTime);
+		Assert.Equal(90f, loaded.saveMaximumTime);
 		Assert.Equal(42.5f, loaded.saveRemainTime);
 		Assert.True(loaded.loadProgress);
 	}
