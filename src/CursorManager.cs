@@ -23,7 +23,7 @@ public class CursorManager : MonoBehaviour {
 		else {
 			Screen.showCursor = false;
 			Texture t = cursors[currCursor].tex;
-			GUI.depth = 0;
+			GUI.depth = Globals.LAYER_CURSOR;
 			// The attached item icon is drawn beneath the pointer. attachRect x and y give the
 			// icon's offset back from the pointer position.
 			if (attachTex!=null) GUI.DrawTexture(new Rect(mpos.x-attachRect.x,mpos.y-attachRect.y,attachRect.width,attachRect.height),attachTex);

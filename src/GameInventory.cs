@@ -398,11 +398,11 @@ public class GameInventory
     GUIStyle switchbuttonStyle = hudSkin.GetStyle("invSwitch");
     Texture switchButtonTex = switchbuttonStyle.normal.background;
     GUIStyle logbuttonStyle = hudSkin.GetStyle("logButton." + Globals.language);
-    Texture logButtonTax = logbuttonStyle.normal.background;
+    Texture logButtonTex = logbuttonStyle.normal.background;
     // Chapters 1 and 3 use the "i." style set and the others "o.", matching the iDoor and oDoor
     // texture sets in Awake.
     GUIStyle playbuttonStyle = hudSkin.GetStyle("playerSwitch." + (Globals.chapter == 1 || Globals.chapter == 3 ? "i." : "o.") + Globals.player);
-    Texture playButtonTax = playbuttonStyle.normal.background;
+    Texture playButtonTex = playbuttonStyle.normal.background;
 
     //--- Draw interactable part ---//
     GUI.DrawTexture(new Rect(439, 613 + MAX_INVENT_MOVE, switchButtonTex.width, switchButtonTex.height), switchButtonTex);
@@ -413,18 +413,18 @@ public class GameInventory
 
     // LOG button.
     if (interactable) {
-      if (GUI.Button(new Rect(883, 668 + invMove, logButtonTax.width, logButtonTax.height), new GUIContent(string.Empty, "Log_Btn"), logbuttonStyle)) {
+      if (GUI.Button(new Rect(883, 668 + invMove, logButtonTex.width, logButtonTex.height), new GUIContent(string.Empty, "Log_Btn"), logbuttonStyle)) {
         Globals.profile.travelogue.Show();
         Sound.StartSFX("interface_validation", false);
       }
 
     } else {
-      GUI.DrawTexture(new Rect(883, 668 + invMove, logButtonTax.width, logButtonTax.height), logButtonTax);
+      GUI.DrawTexture(new Rect(883, 668 + invMove, logButtonTex.width, logButtonTex.height), logButtonTex);
     }
 
     // Player switch button.
 
-    Rect playerSwitchRect = new Rect(0, Globals.GAME_HEIGHT - playButtonTax.height * (MAX_INVENT_MOVE - invMove) / MAX_INVENT_MOVE, playButtonTax.width, playButtonTax.height);
+    Rect playerSwitchRect = new Rect(0, Globals.GAME_HEIGHT - playButtonTex.height * (MAX_INVENT_MOVE - invMove) / MAX_INVENT_MOVE, playButtonTex.width, playButtonTex.height);
 
     if (aniSwitchPlayer != (int)currPlayer) {
       // The frame index runs over the six frames as aniSwitchPlayer goes from 0 to 1.
@@ -442,7 +442,7 @@ public class GameInventory
       }
 
     } else {
-      GUI.DrawTexture(playerSwitchRect, playButtonTax);
+      GUI.DrawTexture(playerSwitchRect, playButtonTex);
     }
 
     // Item slots.
@@ -554,12 +554,12 @@ public class GameInventory
       Texture boxTex = boxStyle.normal.background;
 
       // BG.
-      Matrix4x4 mtrl = GUI.matrix;
+      Matrix4x4 matrix = GUI.matrix;
       GUI.color = new Color(1f, 1f, 1f, fadeAni);
       if (moveAni > 0) {
         GUIUtility.ScaleAroundPivot(new Vector2(moveAni, moveAni), new Vector2(Globals.GAME_WIDTH / 2, Globals.GAME_HEIGHT / 2));
         GUI.Box(new Rect((Globals.GAME_WIDTH - boxTex.width) / 2, (Globals.GAME_HEIGHT - boxTex.height) / 2, boxTex.width, boxTex.height), GameItem.NameString(incomingItem.type), boxStyle);
-        GUI.matrix = mtrl;
+        GUI.matrix = matrix;
       }
       GUI.color = new Color(1f, 1f, 1f, 1f);
 

@@ -767,7 +767,7 @@ public class Menu : MonoBehaviour {
 			GUI.DrawTexture( new Rect( 261, 354, 89,89 ), volBGM );
 			GUI.DrawTexture( new Rect( 261, 468, 89,89 ), volSFX );
 			// Previous values are kept so the volume is pushed to Sound only on a change.
-			float initBMG = Globals.bgmVol;
+			float initBGM = Globals.bgmVol;
 			float initSFX = Globals.sfxVol;
 			if( stateAlpha == 1f ) {
 				Globals.bgmVol = GUI.HorizontalSlider( new Rect( 375,350, 370,67 ),
@@ -780,7 +780,7 @@ public class Menu : MonoBehaviour {
 				GUI.HorizontalSlider( new Rect( 375,462, 370,67 ),
 									  Globals.sfxVol, 0f,1f, subSkin.horizontalSlider, subSkin.horizontalSliderThumb );
 			}
-			if( initBMG != Globals.bgmVol ) {
+			if( initBGM != Globals.bgmVol ) {
 				Sound.SetVolumeBGM( Globals.bgmVol );
 			}
 			if( initSFX != Globals.sfxVol ) {

@@ -510,20 +510,20 @@ public class WalkThrough_3_1 : WalkThrough {
 			}
 			else {
 				//Zone du clique
-				SystHotSpot.Type sh = SystHotSpot.Type.NONE;
+				SystHotSpot.Type type = SystHotSpot.Type.NONE;
 				if(layer.name.Equals("Police1000kg"))
-					sh = SystHotSpot.Type.ID_HOTSPOT_POLICE1000KG;
+					type = SystHotSpot.Type.ID_HOTSPOT_POLICE1000KG;
 				else if(layer.name.Equals("Louvre1000kg"))
-					sh = SystHotSpot.Type.ID_HOTSPOT_LOUVRE1000KG;
+					type = SystHotSpot.Type.ID_HOTSPOT_LOUVRE1000KG;
 				else if(layer.name.Equals("GateKeeper"))
-					sh = SystHotSpot.Type.ID_CHITCHAT_GATEKEEPER;
+					type = SystHotSpot.Type.ID_CHITCHAT_GATEKEEPER;
 				else if(layer.name.Equals("Morgana"))
-					sh = SystHotSpot.Type.ID_CHITCHAT_MORGANA;
-				SystHotSpot.Show(sh, layer.rect);
+					type = SystHotSpot.Type.ID_CHITCHAT_MORGANA;
+				SystHotSpot.Show(type, layer.rect);
 				
 				// Clicking either car adds the car symbol the first time only. Step 5 guards the
 				// same symbol the same way.
-				if(sh == SystHotSpot.Type.ID_HOTSPOT_POLICE1000KG || sh == SystHotSpot.Type.ID_HOTSPOT_LOUVRE1000KG)
+				if(type == SystHotSpot.Type.ID_HOTSPOT_POLICE1000KG || type == SystHotSpot.Type.ID_HOTSPOT_LOUVRE1000KG)
 				{
 					if(!travelogue.ContainsObjectSymbol(Map.ID_MAP_PARIS, ObjectSymbol.ID_OBJECT_RENAULTKG))
 					{
