@@ -12,7 +12,7 @@ public class CursorManager : MonoBehaviour {
 	void Update() {
 		// The delta is floored at 1/60 s and only refreshed at normal time scale, so the last
 		// value carries over while paused.
-		if (Time.timeScale==1f) lastDeltaTime = Mathf.Max(Time.smoothDeltaTime,0.016666668f);
+		if (Time.timeScale==1f) lastDeltaTime = Mathf.Max(Time.smoothDeltaTime,1f/60f);
 	}
 	void OnGUI() {
 		Vector2 mpos = TouchManager.GetPosition(0);

@@ -987,7 +987,7 @@ public class GameTravelogue
 			{
 				// Entries of the default enum value keep their slot but are not drawn, so they
 				// leave a gap in the column.
-				if ( objectives[objtChapter-1][i+startIndex].type == default(Objective) )
+				if ( objectives[objtChapter-1][i+startIndex].type == Objective.ID_OBJECTIVE_BLANK )
 					continue;
 				bool oldCheck = objectives[objtChapter-1][i+startIndex].complete;
                 bool check = GUI.Toggle(new Rect(162, 220 + i * 90, 300, 85),
@@ -1044,7 +1044,7 @@ public class GameTravelogue
 			int tempNum = Mathf.Min(8 + pageNum*8, objectives[objtChapter-1].Count) - startIndex;
 			for ( int i = 0; i < tempNum; i++ )
 			{
-				if ( objectives[objtChapter-1][i+startIndex].type == default(Objective) )
+				if ( objectives[objtChapter-1][i+startIndex].type == Objective.ID_OBJECTIVE_BLANK )
 					continue;
 				bool oldCheck = objectives[objtChapter-1][i+startIndex].complete;
                 bool check = GUI.Toggle(new Rect(562, 220 + i * 90, 300, 85),
@@ -1114,7 +1114,7 @@ public class GameTravelogue
 			int tempNum = Mathf.Min(4 + pageNum*8, informations.Count) - startIndex;
 			for ( int i = 0; i < tempNum; i++ )
 			{
-				if ( informations[i+startIndex].type == default(Information) )
+				if ( informations[i+startIndex].type == Information.ID_INFO_BLANK )
 					continue;
 				if ( GUI.Button(new Rect( 162, 220 + i*80, 300, 80), GameInformation.DescriptionString(informations[i+startIndex].type)[0],
 								trvlSkin.GetStyle("infoButton") ) && showStep == Step.StandBy )
@@ -1175,7 +1175,7 @@ public class GameTravelogue
 			int tempNum = Mathf.Min(8 + pageNum*8, informations.Count) - startIndex;
 			for ( int i = 0; i < tempNum; i++ )
 			{
-				if ( informations[i+startIndex].type == default(Information) )
+				if ( informations[i+startIndex].type == Information.ID_INFO_BLANK )
 					continue;
 				if ( GUI.Button(new Rect( 562, 220 + i*80, 300, 80), GameInformation.DescriptionString(informations[i+startIndex].type)[0],
 								trvlSkin.GetStyle("infoButton") ) && showStep == Step.StandBy )

@@ -124,7 +124,7 @@ public class WalkThrough_1_1 : WalkThrough
 				else if (!travelogue.ContainsObjectSymbol(Map.ID_MAP_LONDON, ObjectSymbol.ID_OBJECT_HANDKERCHIEF))
 				{
 					travelogue.AddObjectSymbol(Map.ID_MAP_LONDON, ObjectSymbol.ID_OBJECT_HANDKERCHIEF);
-					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, default(Rect));
+					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, new Rect());
 					room.DisableHotSpot("Legist");
 					room.EnableArea("Legist");
 					++step;
@@ -182,7 +182,7 @@ public class WalkThrough_1_1 : WalkThrough
 				if (!travelogue.ContainsObjectSymbol(Map.ID_MAP_LONDON, ObjectSymbol.ID_OBJECT_DROPEDNOTE))
 				{
 					travelogue.AddObjectSymbol(Map.ID_MAP_LONDON, ObjectSymbol.ID_OBJECT_DROPEDNOTE);
-					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, default(Rect));
+					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, new Rect());
 				}
 				else if (inventory.ContainsItem(Item.Ch1_BrokenChairLeg) && room.Get("Legist").visible)
 				{
@@ -197,7 +197,7 @@ public class WalkThrough_1_1 : WalkThrough
 			if (!room.Get("Legist").area)
 			{
 				travelogue.AddInformation(Information.ID_INFO_LEGISTRAPPORT);
-				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, default(Rect));
+				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, new Rect());
 				room.EnableArea("ThirdBody");
 				room.EnableHotSpot("Legist");
 				++step;
@@ -211,7 +211,7 @@ public class WalkThrough_1_1 : WalkThrough
 			{
 				travelogue.CompleteObjective(1, Objective.ID_OBJECTIVE_CHAP01_01);
 				travelogue.AddObjective(1, Objective.ID_OBJECTIVE_CHAP01_03);
-				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, default(Rect));
+				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 				room.EnableArea("HeatGrid");
 				++step;
 			}
@@ -241,8 +241,8 @@ public class WalkThrough_1_1 : WalkThrough
 				travelogue.CompleteObjective(1, Objective.ID_OBJECTIVE_CHAP01_03);
 				travelogue.AddObjective(1, Objective.ID_OBJECTIVE_CHAP01_04);
 				
-				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, default(Rect));
-				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, default(Rect));
+				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, new Rect());
+				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 				
 				room.EnableArea("Corridor");
 				++step;
@@ -263,7 +263,7 @@ public class WalkThrough_1_1 : WalkThrough
 					travelogue.AddObjective(1, Objective.ID_OBJECTIVE_CHAP01_05);
 					// The blank objective goes in right after objective 05.
 					travelogue.AddObjective(1, Objective.ID_OBJECTIVE_BLANK);
-					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, default(Rect));
+					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 					
 					room.DisableHotSpot("Showcase");
 					room.EnableArea("Showcase");
@@ -306,7 +306,7 @@ public class WalkThrough_1_1 : WalkThrough
 			else if (inventory.ContainsItem(Item.Ch1_CuneiformDictionary))
 			{
 				travelogue.AddObjectSymbol(Map.ID_MAP_LONDON, ObjectSymbol.ID_OBJECT_CUNEIFORMDICTIO);
-				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, default(Rect));
+				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, new Rect());
 				SystHotSpot.Clear();
 				room.FadeOut();
 			}
@@ -332,7 +332,7 @@ public class WalkThrough_1_1 : WalkThrough
 		{
 			// A click on nothing drops whatever item is held.
 			if (inventory.IsPickUp()) inventory.ReleasePick();
-			SystHotSpot.Show(SystHotSpot.Type.NONE, default(Rect));
+			SystHotSpot.Show(SystHotSpot.Type.NONE, new Rect());
 			return;
 		}
 		
@@ -406,7 +406,7 @@ public class WalkThrough_1_1 : WalkThrough
 					Sound.StartSFX("unlock");
 					inventory.RemoveItem(Item.Ch1_ClosetKey);
 					travelogue.AddObjective(1, Objective.ID_OBJECTIVE_CHAP01_02);
-					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, default(Rect));
+					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 					preventShowHotSpot = false;
 				}
 				break;
@@ -441,7 +441,7 @@ public class WalkThrough_1_1 : WalkThrough
 				}
 				else if (layer.name.Equals("ThirdBody") && inventory.IsNotPick())
 				{
-					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_WAIT, default(Rect));
+					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_WAIT, new Rect());
 					room.Show("Legist", true);
 					room.DisableArea("ThirdBody");
 					room.DisableArea("Legist");
@@ -509,7 +509,7 @@ public class WalkThrough_1_1 : WalkThrough
 			// Any click the current step did not handle drops the held item rather than keeping
 			// it.
 			if (preventShowHotSpot) if (inventory.IsPickUp()) inventory.ReleasePick();
-			SystHotSpot.Show(SystHotSpot.Type.NONE, default(Rect));
+			SystHotSpot.Show(SystHotSpot.Type.NONE, new Rect());
 		}
 	}
 	

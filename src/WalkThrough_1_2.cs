@@ -65,7 +65,7 @@ public class WalkThrough_1_2 : WalkThrough
 		if (inventory.ContainsItem(Item.Ch1_UnloadedGun) && !travelogue.ContainsObjectSymbol(Map.ID_MAP_LONDON, ObjectSymbol.ID_OBJECT_PISTOL))
 		{
 			travelogue.AddObjectSymbol(Map.ID_MAP_LONDON, ObjectSymbol.ID_OBJECT_PISTOL);
-			SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, default(Rect));
+			SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, new Rect());
 			return;
 		}
 		
@@ -147,7 +147,7 @@ public class WalkThrough_1_2 : WalkThrough
 			{
 				Sound.StartSFX("footstep");
 				travelogue.AddObjective(1, Objective.ID_OBJECTIVE_CHAP01_08);
-				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, default(Rect));
+				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 				// Timer length is in seconds.
 				StartTimer(75); //1min 15s
 				
@@ -189,7 +189,7 @@ public class WalkThrough_1_2 : WalkThrough
 			if (room.Get("Morgana").visible)
 			{
 				travelogue.AddObjective(1, Objective.ID_OBJECTIVE_CHAP01_09);
-				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, default(Rect));
+				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 				++step;
 			}
 			else if (travelogue.IsCompletedObjective(1, Objective.ID_OBJECTIVE_CHAP01_08))
@@ -213,7 +213,7 @@ public class WalkThrough_1_2 : WalkThrough
 			{
 				travelogue.AddObjectSymbol(Map.ID_MAP_LONDON, ObjectSymbol.ID_OBJECT_IRAKTICKET);
 				travelogue.CompleteObjective(1, Objective.ID_OBJECTIVE_CHAP01_09);
-				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, default(Rect));
+				SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_TRAVELOGUE_UPDATED, new Rect());
 			}
 			break;
 			
@@ -238,15 +238,15 @@ public class WalkThrough_1_2 : WalkThrough
 			if (inventory.IsPickUp())
 			{
 				inventory.ReleasePick();
-				SystHotSpot.Show(SystHotSpot.Type.NONE, default(Rect));
+				SystHotSpot.Show(SystHotSpot.Type.NONE, new Rect());
 			}
 			else switch(step)
 			{
 			// An empty click gives a step-specific message only when no item is held.
-			case 1: SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NO, default(Rect)); break;
-			case 2: SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NOTHING, default(Rect)); break;
+			case 1: SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NO, new Rect()); break;
+			case 2: SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NOTHING, new Rect()); break;
 			
-			default: SystHotSpot.Show(SystHotSpot.Type.NONE, default(Rect)); break;
+			default: SystHotSpot.Show(SystHotSpot.Type.NONE, new Rect()); break;
 			}
 			return;
 		}
@@ -297,7 +297,7 @@ public class WalkThrough_1_2 : WalkThrough
 					room.DisableArea("HiddenDoor");
 					Sound.StartSFX("hollow");
 					travelogue.AddObjective(1, Objective.ID_OBJECTIVE_CHAP01_07);
-					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, default(Rect));
+					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NEW_OBJECTIVE, new Rect());
 					preventShowHotSpot = false;
 				}
 				break;
@@ -311,7 +311,7 @@ public class WalkThrough_1_2 : WalkThrough
 				}
 				else if (layer.name.Equals("Tap1") || layer.name.Equals("Tap2") || layer.name.Equals("Tap4"))
 				{
-					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NOTHING, default(Rect));
+					SystHotSpot.Show(SystHotSpot.Type.ID_SYSTEM_NOTHING, new Rect());
 					preventShowHotSpot = false;
 				}
 				break;
@@ -366,7 +366,7 @@ public class WalkThrough_1_2 : WalkThrough
 			}
 			
 			if (preventShowHotSpot) if (inventory.IsPickUp()) inventory.ReleasePick();
-			SystHotSpot.Show(SystHotSpot.Type.NONE, default(Rect));
+			SystHotSpot.Show(SystHotSpot.Type.NONE, new Rect());
 		}
 	}
 	

@@ -820,9 +820,8 @@ public class WalkThrough_6_2 : WalkThrough
 		translation[2].success = save[2] != '0';
 		translation[3].success = save[3] != '0';
 		puzzle.success = save[4] != '0';
-		// Subtracting 48 ('0') turns a single digit character back into its int value.
-		openStep = save[5] - 48;
-		blueStep = save[6] - 48;
+		openStep = save[5] - '0';
+		blueStep = save[6] - '0';
 		waterOut = save[7] != '0';
 		ending = save[8] != '0';
 		firstTranslate[0] = save[9] != '0';
@@ -830,7 +829,7 @@ public class WalkThrough_6_2 : WalkThrough
 		firstTranslate[2] = save[11] != '0';
 		firstTranslate[3] = save[12] != '0';
 		firstPuzzle = save[13] != '0';
-		transCount = save[14] - 48;
+		transCount = save[14] - '0';
 		// transID can be -1, which takes two characters. That is why it is read up to the '|' and
 		// not by a fixed index.
 		transID = int.Parse(save.Substring(15, save.IndexOf('|') - 15));
