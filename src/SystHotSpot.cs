@@ -141,16 +141,16 @@ public class SystHotSpot : MonoBehaviour {
 		public Rect box;
 		/// <summary>
 		/// pop is the open scale from 0 to 1. dur is seconds left, and negative means no timeout.
-		/// alp is opacity. old is the fade speed per second, where 0 means not fading.
+		/// alp is opacity. fade is the fade speed per second, where 0 means not fading.
 		/// </summary>
 		public float
 			pop,
 			dur,
 			alp,
-			old;
+			fade;
 		public HotSpotNode() {
 			alp = 1f;
-			old = 0f;
+			fade = 0f;
 		}
 		public void Update() {
 			if (pop<1f) {
@@ -161,14 +161,14 @@ public class SystHotSpot : MonoBehaviour {
 			if (dur>0f) {
 				dur -= Time.deltaTime;
 				// When time runs out, the node fades at rate 1, reaching zero in one second.
-				if (dur<0f) old = 1f;
+				if (dur<0f) fade = 1f;
 			}
-			if (old>0f) {
+			if (fade>0f) {
 				// A rate of 6 fades out in about 0.17 s, and a rate of 2 in 0.5 s.
-				alp -= Time.deltaTime*old;
+				alp -= Time.deltaTime*fade;
 				if (alp<0f) {
 					alp = 0f;
-					old = 0f;
+					fade = 0f;
 					// NONE marks the node for removal in the owner's Update.
 					id = Type.NONE;
 				}
@@ -237,12 +237,12 @@ public class SystHotSpot : MonoBehaviour {
 			HotSpotNode hotSpot = hotSpotList[i];
 			if (hotSpot.id==Type.NONE) hotSpotList.RemoveAt(i);
 			else {
-				if (hotSpot.old==0f) {
+				if (hotSpot.fade==0f) {
 					if (hotSpot.id<Type.ID_SYSTEM_TRAVELOGUE_UPDATED || hotSpot.id>=Type.ID_SYSTEM_WAIT) {
 						// While a tutorial dialog or the deduction panel is open, captions fade
 						// fast and centred messages fade slowly.
-						if (DialogTuto.isVisible || NegociateDeduct.isVisible) hotSpot.old = hotSpot.id<Type.ID_SYSTEM_TRAVELOGUE_UPDATED? 6:1;
-					} else if (DialogTuto.isVisible && !DialogTuto.isTuto || NegociateDeduct.isVisible) hotSpot.old = 6f;
+						if (DialogTuto.isVisible || NegociateDeduct.isVisible) hotSpot.fade = hotSpot.id<Type.ID_SYSTEM_TRAVELOGUE_UPDATED? 6:1;
+					} else if (DialogTuto.isVisible && !DialogTuto.isTuto || NegociateDeduct.isVisible) hotSpot.fade = 6f;
 				}
 				hotSpot.Update();
 			}
@@ -254,7 +254,7 @@ public class SystHotSpot : MonoBehaviour {
 	}
 	public static void Clear() {
 		// Captions fade in about 0.17 s, and everything else fades in 0.5 s.
-		foreach (HotSpotNode hotSpot in hotSpotList) hotSpot.old = hotSpot.id<Type.ID_SYSTEM_TRAVELOGUE_UPDATED? 6:2;
+		foreach (HotSpotNode hotSpot in hotSpotList) hotSpot.fade = hotSpot.id<Type.ID_SYSTEM_TRAVELOGUE_UPDATED? 6:2;
 	}
 	/// <summary>
 	/// src is the clicked spot in screen space. It is ignored for centred messages and replaced for
@@ -291,10 +291,10 @@ public class SystHotSpot : MonoBehaviour {
 					// id. A duplicate request therefore adds nothing and lets the existing one
 					// fade.
 					foreach (HotSpotNode hotSpot in hotSpotList) if (hotSpot.id<Type.ID_SYSTEM_TRAVELOGUE_UPDATED) {
-						hotSpot.old = 6f;
+						hotSpot.fade = 6f;
 						if (hotSpot.id==id) exist = true;
 					}
-				} else if (id>=Type.ID_SYSTEM_WAIT) foreach (HotSpotNode hotSpot in hotSpotList) if (hotSpot.id>=Type.ID_SYSTEM_WAIT) hotSpot.old = 6f;
+				} else if (id>=Type.ID_SYSTEM_WAIT) foreach (HotSpotNode hotSpot in hotSpotList) if (hotSpot.id>=Type.ID_SYSTEM_WAIT) hotSpot.fade = 6f;
 				// NONE has no text and is never shown.
 				if (exist || id==Type.NONE) return;
 				HotSpotNode hs = new HotSpotNode();
